@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class MainMenu : MonoBehaviour
+{
+    public void OnPlay()
+    {
+        // The scene name must match a scene added to the build settings.
+        SceneManager.LoadScene("loading");
+    }
+}
