@@ -141,6 +141,14 @@ public class Army
     }
 
     /// <summary>
+    /// The panels' slots: Capture is the User army, Duel the UserDuel one (not Bot, which is 1).
+    /// </summary>
+    public static Army GetInstance(BattleType type)
+    {
+        return GetInstance(type == BattleType.Duel ? UserDuel : User);
+    }
+
+    /// <summary>
     /// Replaces the cached bot army with the given grid and returns it.
     /// </summary>
     public static Army GetInstanceBot(byte[,] grid)

@@ -87,12 +87,17 @@ public class ArmyGoldSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// unit indexes the price table directly, so a type outside its rows throws.
+    /// Takes the unit's price off the gold, or refuses when the gold is short. unit indexes the
+    /// price table directly, so a type outside its rows throws.
     /// </summary>
     public bool TryToByuUnit(byte unit)
     {
         int cost = Convert.ToInt32(UnitPriceFile.UnitPrice[unit, 2]);
-        CurrentGold += cost;
+        if (cost > CurrentGold)
+        {
+            return false;
+        }
+        CurrentGold -= cost;
         return true;
     }
 

@@ -20,6 +20,7 @@ public class LobbyPanelUIController : MonoBehaviour {
 
     public void OnNameWrited()
     {
+        SetServerName(_serverNameField.text);
         _writeNamePanel.SetActive(false);
     }
 

@@ -340,12 +340,12 @@ public class Unit : MonoBehaviour, IOnTargetChanged {
             var unit = _warrior.Target.GetComponent<Unit>();
 
             float dis = Vector3.Distance(transform.position, _warrior.Target.transform.position);
-            // Both angles are in degrees. The difference is wrapped by one turn at most, so values
-            // like 270 still fail the ±90 test even though they point forward.
+            // Both angles are in degrees. The difference (yaw 0..360 minus bearing -180..180) is
+            // brought into -180..180, so the ±90 test passes whenever the target is in front.
             float angle = transform.eulerAngles.y - GetAngleBetwenObjects(gameObject, _warrior.Target.gameObject);
 
-            if (angle >= 360) angle -= 360;
-            if (angle <= -360) angle += 360;
+            if (angle > 180) angle -= 360;
+            if (angle < -180) angle += 360;
 
             if (unit && dis <= range && angle < 90 && angle > -90)
             {

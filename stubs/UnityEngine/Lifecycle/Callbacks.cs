@@ -1,0 +1,93 @@
+// Stand-in for Unity's script-message lookup (Unity is not available here): finds Awake, Update, ... by reflection.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal sealed class Callbacks
+    {
+        private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        private static readonly Dictionary<Type, Callbacks> _cache = new Dictionary<Type, Callbacks>();
+        private static readonly Dictionary<(Type, string, bool), MethodInfo> _messages = new Dictionary<(Type, string, bool), MethodInfo>();
+
+        public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy;
+        public MethodInfo TriggerEnter, TriggerStay, TriggerExit, CollisionEnter, CollisionStay, CollisionExit;
+
+        public static Callbacks For(Type t)
+        {
+            if (_cache.TryGetValue(t, out Callbacks cb)) return cb;
+            cb = new Callbacks
+            {
+                Awake = Find(t, "Awake", null),
+                OnEnable = Find(t, "OnEnable", null),
+                Start = Find(t, "Start", null),
+                Update = Find(t, "Update", null),
+                LateUpdate = Find(t, "LateUpdate", null),
+                FixedUpdate = Find(t, "FixedUpdate", null),
+                OnDisable = Find(t, "OnDisable", null),
+                OnDestroy = Find(t, "OnDestroy", null),
+                TriggerEnter = Find(t, "OnTriggerEnter", typeof(Collider)),
+                TriggerStay = Find(t, "OnTriggerStay", typeof(Collider)),
+                TriggerExit = Find(t, "OnTriggerExit", typeof(Collider)),
+                CollisionEnter = Find(t, "OnCollisionEnter", typeof(Collision)),
+                CollisionStay = Find(t, "OnCollisionStay", typeof(Collision)),
+                CollisionExit = Find(t, "OnCollisionExit", typeof(Collision)),
+            };
+            _cache[t] = cb;
+            return cb;
+        }
+
+        private static bool IsEngineBase(Type k)
+        {
+            return k == typeof(MonoBehaviour) || k == typeof(Behaviour) || k == typeof(Component) || k == typeof(Object) || k == typeof(object);
+        }
+
+        // Most derived declaration first; private methods of base classes count too.
+        private static MethodInfo Find(Type t, string name, Type argType)
+        {
+            for (Type k = t; k != null && !IsEngineBase(k); k = k.BaseType)
+            {
+                foreach (MethodInfo m in k.GetMethods(Flags))
+                {
+                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (ps.Length == 0) return m;
+                    if (argType != null && ps.Length == 1 && ps[0].ParameterType.IsAssignableFrom(argType)) return m;
+                }
+            }
+            return null;
+        }
+
+        // SendMessage target: a method with 0 or 1 parameter; with an argument the 1-parameter form is preferred.
+        public static MethodInfo FindMessageMethod(Type t, string name, bool hasArg)
+        {
+            (Type, string, bool) key = (t, name, hasArg);
+            if (_messages.TryGetValue(key, out MethodInfo found)) return found;
+            MethodInfo zero = null, one = null;
+            for (Type k = t; k != null && !IsEngineBase(k); k = k.BaseType)
+            {
+                foreach (MethodInfo m in k.GetMethods(Flags))
+                {
+                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                    int n = m.GetParameters().Length;
+                    if (n == 0 && zero == null) zero = m;
+                    else if (n == 1 && one == null) one = m;
+                }
+            }
+            found = hasArg ? (one ?? zero) : (zero ?? one);
+            _messages[key] = found;
+            return found;
+        }
+
+        public static void Clear() { _cache.Clear(); _messages.Clear(); }
+    }
+
+    internal static class EngineLog
+    {
+        public static void Write(string line)
+        {
+            Debug.LogHandler?.Invoke(line);
+        }
+    }
+}
