@@ -130,8 +130,7 @@ public static class MenuScene
         StatePanelController controller = stats.AddComponent<StatePanelController>();
         foreach (string name in new[] { "Damage", "HP", "Range" })
         {
-            Kit.Label("Value", Kit.Ui(name, stats));
-            Kit.Set(controller, "_" + char.ToLower(name[0]) + name.Substring(1).ToLower() + "Panel", stats.transform.Find(name).gameObject);
+            Kit.Set(controller, "_" + name.ToLower() + "Panel", Kit.Label(name, stats).gameObject);
         }
         return controller;
     }
@@ -196,7 +195,7 @@ public static class MenuScene
         video.textLevel = label;
         Kit.Set(video, "_button", reward.AddComponent<Button>());
         Kit.Set(video, "_goldSystem", gold);
-        Kit.Press("Erase", army);
+        Kit.Press("Erase", gridObject);
         Kit.Press("Fight", army);
         Kit.Press("Back", army);
         return army;

@@ -14,6 +14,7 @@ public static class Program
     {
         RegisterScenes();
         EngineHost.LoadScene(0);
+        EngineHost.Step();
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +23,9 @@ public static class TestHost
             File.Delete(PlayerPrefs.FilePath);
         }
         PlayerPrefs.ResetCache();
+        // A new process starts the game's statics afresh.
+        UnitElement.ClearList();
+        typeof(RewardVideo).GetField("_lastClick", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, default(DateTime));
         Log.Clear();
         Debug.LogHandler = Log.Add;
         Commands.Out = Log.Add;
@@ -38,6 +43,17 @@ public static class TestHost
             Commands.Execute(line);
         }
         return Log.Skip(from).ToList();
+    }
+
+    /// <summary>What the show command prints for PATH.</summary>
+    public static string Show(string path)
+    {
+        return string.Join("\n", Do("show " + path));
+    }
+
+    public static T Service<T>() where T : Service
+    {
+        return ServiceManager.GetInstance().GetService<T>();
     }
 
     public static T Find<T>(string path) where T : Component

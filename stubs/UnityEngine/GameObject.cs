@@ -125,12 +125,15 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) return default(T);
+            // The object called on is always searched; its children only while active.
             T found = GetComponent<T>();
             if (found != null) return found;
+            if (!includeInactive && !activeInHierarchy) return default(T);
             for (int i = 0; i < _transform.childCount; i++)
             {
-                T r = _transform.GetChild(i)._gameObject.GetComponentInChildren<T>(includeInactive);
+                GameObject child = _transform.GetChild(i)._gameObject;
+                if (!includeInactive && !child.activeSelf) continue;
+                T r = child.GetComponentInChildren<T>(includeInactive);
                 if (r != null) return r;
             }
             return default(T);

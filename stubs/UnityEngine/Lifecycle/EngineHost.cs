@@ -261,7 +261,8 @@ namespace UnityEngine
 
         internal static void LogException(Exception ex, string where)
         {
-            EngineLog.Write("[exception] " + ex.GetType().Name + ": " + ex.Message + " (in " + where + ")");
+            EngineLog.Write("[exception] " + ex.GetType().Name + ": " + ex.Message + " (in " + where
+                + (ex.TargetSite == null ? "" : ", thrown at " + ex.TargetSite.DeclaringType?.Name + "." + ex.TargetSite.Name) + ")");
         }
 
         // ---------------- coroutines ----------------
