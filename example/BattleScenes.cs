@@ -148,7 +148,9 @@ public static class BattleScenes
     {
         GameObject panel = Kit.Ui(name, canvas, 400, active);
         UnitPanelStates states = panel.AddComponent<UnitPanelStates>();
-        Kit.Set(states, "_hpBar", Kit.Ui("HP", panel, 300).AddComponent<Slider>());
+        Slider bar = Kit.Ui("HP", panel, 300).AddComponent<Slider>();
+        bar.maxValue = 100;
+        Kit.Set(states, "_hpBar", bar);
         Kit.Set(states, "_hpValue", Kit.Label("HPValue", panel));
         Kit.Set(states, "_damageValue", Kit.Label("Damage", panel));
         return states;

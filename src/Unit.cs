@@ -344,8 +344,8 @@ public class Unit : MonoBehaviour, IOnTargetChanged {
             // brought into -180..180, so the ±90 test passes whenever the target is in front.
             float angle = transform.eulerAngles.y - GetAngleBetwenObjects(gameObject, _warrior.Target.gameObject);
 
-            if (angle >= 360) angle -= 360;
-            if (angle <= -360) angle += 360;
+            if (angle > 180) angle -= 360;
+            if (angle < -180) angle += 360;
 
             if (unit && dis <= range && angle < 90 && angle > -90)
             {

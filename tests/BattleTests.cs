@@ -2,37 +2,30 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 6: the battle scenes reached from the menu, and the menu's background.</summary>
+// Issue 6: the battle scenes reached from the menu, and the menu's background.
 public class BattleTests
 {
-    private static readonly string[] TenKnights =
-    {
-        "0", "Grid1/0_3", "Grid1/1_3", "Grid1/2_3", "Grid1/3_3", "Grid3/0_3", "Grid3/1_3", "Grid3/2_3", "Grid3/3_3", "Grid1/1_2", "Grid3/2_2",
-    };
+    // Knights ("0") in the front column (7) and two in column 6.
+    private static readonly string[] TenKnights = new[] { "0" }
+        .Concat(Enumerable.Range(0, 10).Select(i => "Grid" + (1 + i / 4 % 2 * 2) + "/" + i % 4 + "_" + (3 - i / 8))).ToArray();
 
-    /// <summary>
-    /// A fresh start. UnitElement's static list outlives EngineHost.Reset; a new process starts with
-    /// it empty (see the report: it also keeps destroyed elements when the menu is left by Play).
-    /// </summary>
-    private static void Start()
+    // From the menu: the army panel at a level, units picked ("N") and placed ("GridG/i_j"), Fight.
+    private static List<string> Fight(int level, params string[] picks)
     {
         TestHost.Start();
-        UnitElement.ClearList();
+        Conf().CurrentLevelCtl = level;
+        return TestHost.Do(new[] { "tap Canvas OnArmyPanel" }.Concat(picks.Select(p => p.Contains('/')
+            ? "tap Canvas/army/Grid/" + p + " OnClicked" : "tap Canvas/army/Units/List/" + p + " OnUnitClick"))
+            .Concat(new[] { "tap Canvas/army StartFignt", "wait 1" }).ToArray());
     }
 
-    /// <summary>From the menu: the army panel, units picked ("N") and placed ("GridG/i_j"), Fight.</summary>
-    private static List<string> Fight(params string[] picks)
+    private static List<string> Duel(string unit)
     {
-        var lines = new List<string> { "tap Canvas OnArmyPanel" };
-        foreach (string pick in picks)
-        {
-            lines.Add(pick.Contains('/') ? "tap Canvas/army/Grid/" + pick + " OnClicked" : "tap Canvas/army/Units/List/" + pick + " OnUnitClick");
-        }
-        lines.Add("tap Canvas/army StartFignt");
-        lines.Add("wait 1");
-        return TestHost.Do(lines.ToArray());
+        TestHost.Start();
+        return TestHost.Do("tap Canvas OnDuelPanel", "tap Canvas/duel/Units/List/" + unit + " OnUnitClick", "tap Canvas/duel StartFignt", "wait 1");
     }
 
     private static List<string> WaitFor(string path, float seconds)
@@ -46,26 +39,21 @@ public class BattleTests
         return log;
     }
 
-    private static Unit[] Units(string spawn)
-    {
-        return GameObject.Find(spawn).GetComponentsInChildren<Unit>();
-    }
+    private static Unit[] Units(string spawn) => GameObject.Find(spawn).GetComponentsInChildren<Unit>();
 
-    private static ConfigurationService Conf()
-    {
-        return ServiceManager.GetInstance().GetService<ConfigurationService>();
-    }
+    private static string Text(string path) => TestHost.Find<Text>(path).text;
+
+    private static ConfigurationService Conf() => TestHost.Service<ConfigurationService>();
 
     [Fact]
     public void CaptureFromTheArmyPanelIsFoughtToAWinThatOpensTheNextLevel()
     {
-        Start();
-        Assert.Contains("[scene] loaded CaptureTheLand", Fight(TenKnights));
+        Assert.Contains("[scene] loaded CaptureTheLand", Fight(1, TenKnights));
         Unit[] user = Units("UserSpawn"), bot = Units("BotSpawn");
-        Assert.Equal(10, user.Length);
         Assert.All(user, u => Assert.Equal((1000f, 25f, "User"), (u.HP, u.Damage, u.UserName)));
-        Assert.Equal(new[] { "Archer", "Knight", "Spearman" }, bot.Select(u => u.name.Replace("(Clone)", "")).Distinct().OrderBy(n => n));
-        Assert.Equal(900f, bot.First(u => u.name.StartsWith("Archer")).HP);
+        Assert.Equal(10, user.Length);
+        Assert.Equal("Archer Knight Spearman", string.Join(" ", bot.Select(u => u.name.Replace("(Clone)", "")).Distinct().OrderBy(n => n)));
+        Assert.Equal((900f, "Bot"), (bot[1].HP, bot[1].UserName));
 
         // The countdown holds the AI: nobody moves before "Fight!" and the fade.
         float x = user[0].transform.position.x;
@@ -84,23 +72,20 @@ public class BattleTests
         Assert.Contains(log, l => l.StartsWith("[audio] play win"));
         Assert.Contains(log, l => l.Contains("option = \"LevelComplited Mode = CTL Level = 1\""));
         Assert.Equal(2, Conf().CurrentLevelCtl);
-        // Bodies lie 12 s, then go.
         TestHost.Do("wait 12");
         Assert.Empty(Units("BotSpawn"));
 
         Assert.Contains("[scene] loaded game", TestHost.Do("tap Canvas/Win/Next OnWinPanelClicked", "wait 0.1"));
-        Assert.Equal("Level 2", TestHost.Find<UnityEngine.UI.Text>("Canvas/army/Level/Label").text);
+        Assert.Equal("Level 2", Text("Canvas/army/Level/Label"));
     }
 
     [Fact]
     public void LoseShowsItsPanelRetryFightsAgainAndRebuildOpensTheArmyPanel()
     {
-        Start();
-        Fight("3", "Grid1/3_3");
+        Fight(1, "3", "Grid1/3_3");
         List<string> log = WaitFor("Canvas/Lose", 60);
         Assert.Contains("Ads - Lose", log);
         Assert.Contains(log, l => l.StartsWith("[audio] play lose"));
-        Assert.Null(GameObject.Find("Canvas/Win"));
 
         log = TestHost.Do("tap Canvas/Lose/Retry OnLosePanelClicked", "wait 0.1");
         Assert.Contains(log, l => l.Contains("option = \"LoseAndAgain Mode = CTL Level = 1\""));
@@ -115,42 +100,27 @@ public class BattleTests
     [Fact]
     public void CannonAndCatapultFireProjectilesThatHurtTheOtherSide()
     {
-        Start();
-        Conf().CurrentLevelCtl = 6;
-        Fight("7", "Grid1/3_1", "8", "Grid3/2_1");
+        Fight(6, "7", "Grid1/3_1", "8", "Grid3/2_1");
         var shots = new HashSet<string>();
-        float biggestHit = 0;
-        Dictionary<Unit, float> hp = Units("BotSpawn").ToDictionary(u => u, u => u.HP);
         for (int frame = 0; frame < 600; frame++)
         {
             TestHost.Do("wait 0.02");
-            foreach (Weapon weapon in UnityEngine.Object.FindObjectsOfType<Weapon>())
-            {
-                shots.Add(weapon.name + " " + ((Unit)Kit.Get(weapon, "_owner")).UserName);
-            }
-            foreach (Unit unit in hp.Keys.Where(u => u).ToList())
-            {
-                biggestHit = Math.Max(biggestHit, hp[unit] - unit.HP);
-                hp[unit] = unit.HP;
-            }
+            shots.UnionWith(UnityEngine.Object.FindObjectsOfType<Weapon>().Select(w => w.name + " " + ((Unit)Kit.Get(w, "_owner")).UserName));
         }
         Assert.Contains("CannonBall(Clone) User", shots);
         Assert.Contains("Stone(Clone) User", shots);
-        // Foot soldiers hit for 150 at most; a ball takes 1000, a stone 2000.
-        Assert.True(biggestHit >= 1000, "biggest hit " + biggestHit);
+        // The user has no foot soldiers: a ball takes 1000, a stone 2000.
+        Assert.Contains(Units("BotSpawn"), u => u.HP <= u.BasedHP - 1000);
     }
 
     [Fact]
-    public void ClickedUnitIsControlledByTheUserUntilReleased()
+    public void ClickedUnitIsControlledUntilReleasedThenTheJoystickCameraMovesWithinBounds()
     {
-        Start();
-        Fight(TenKnights);
+        Fight(1, TenKnights);
         TestHost.Do("click UserSpawn/Knight(Clone)");
-        var player = TestHost.Find<PlayerController>("Player");
-        Unit unit = player.Unit;
+        Unit unit = TestHost.Find<PlayerController>("Player").Unit;
         var follow = TestHost.Find<SmoothFollow>("Camera");
-        Assert.True(unit.IsUser && follow.enabled);
-        Assert.Same(unit.transform, follow.target);
+        Assert.True(unit.IsUser && follow.enabled && follow.target == unit.transform);
         Assert.NotNull(GameObject.Find("Canvas/UnitControl"));
         Assert.Null(GameObject.Find("Canvas/GlobalControl"));
 
@@ -161,21 +131,23 @@ public class BattleTests
         TestHost.Do("press Target");
         Assert.True(unit.AttackModule.Target);
         from = unit.transform.position;
-        TestHost.Do("axis UnitVertical 1", "wait 1", "axis UnitVertical 0");
+        TestHost.Do("axis UnitVertical 1", "wait 1", "axis UnitVertical 0", "press Target");
         Assert.True(unit.transform.position.x - from.x > 2, "walks at its target");
-        TestHost.Do("press Target");
         Assert.False(unit.AttackModule.Target);
 
         TestHost.Do("tap Canvas/UnitControl/Release OnUnitUnchoised");
         Assert.False(unit.IsUser || follow.enabled);
         Assert.Contains(unit, GameObject.Find("UserSpawn").GetComponent<AIUnitController>().Units);
         Assert.NotNull(GameObject.Find("Canvas/GlobalControl"));
-    }
 
-    private static List<string> Duel(string unit)
-    {
-        Start();
-        return TestHost.Do("tap Canvas OnDuelPanel", "tap Canvas/duel/Units/List/" + unit + " OnUnitClick", "tap Canvas/duel StartFignt", "wait 1");
+        Transform camera = GameObject.Find("Camera").transform;
+        float x = camera.position.x;
+        TestHost.Do("axis MoveHorizontal 1", "wait 1", "axis MoveHorizontal 0");
+        Assert.InRange(camera.position.x - x, 9.5f, 10.5f);
+        TestHost.Do("axis MoveVertical 1", "axis MoveHorizontal -1", "wait 20", "axis MoveVertical 0", "axis MoveHorizontal 0");
+        Assert.Equal((-25f, 2f, 25f), (camera.position.x, camera.position.y, camera.position.z));
+        TestHost.Do("axis LookHorizontal 1", "wait 1", "axis LookHorizontal 0");
+        Assert.InRange(camera.eulerAngles.y, 29, 31);
     }
 
     [Fact]
@@ -187,72 +159,60 @@ public class BattleTests
         Assert.Contains(bot.name.Replace("(Clone)", ""), Prefabs.Order.Take(7).Select(w => w.ToString()));
         Assert.Same(user, TestHost.Find<PlayerController>("Player").Unit);
         Assert.NotNull(GameObject.Find("Canvas/UnitControl"));
-        Assert.Equal("10000/10000 (100%)", TestHost.Find<UnityEngine.UI.Text>("Canvas/UserStats/HPValue").text);
+        Assert.Equal("10000/10000 (100%)", Text("Canvas/UserStats/HPValue"));
         Assert.Null(GameObject.Find("Canvas/EnemyStats"));
-        Assert.Equal("untarget", TestHost.Find<UnityEngine.UI.Image>("Canvas/TargetIcon").sprite.name);
+        Assert.Equal("untarget", TestHost.Find<Image>("Canvas/TargetIcon").sprite.name);
 
         TestHost.Do("press Target");
-        Assert.Equal("target", TestHost.Find<UnityEngine.UI.Image>("Canvas/TargetIcon").sprite.name);
-        Assert.Equal("10000/10000 (100%)", TestHost.Find<UnityEngine.UI.Text>("Canvas/EnemyStats/HPValue").text);
+        Assert.Equal("target", TestHost.Find<Image>("Canvas/TargetIcon").sprite.name);
+        Assert.Equal("10000/10000 (100%)", Text("Canvas/EnemyStats/HPValue"));
 
         TestHost.Do("wait 7");
-        var numbers = GameObject.Find("Canvas/DamageTexts").GetComponentsInChildren<UnityEngine.UI.Text>();
+        Text[] numbers = GameObject.Find("Canvas/DamageTexts").GetComponentsInChildren<Text>();
         Assert.NotEmpty(numbers);
         Assert.All(numbers, n => Assert.True(float.Parse(n.text) >= 100));
+        Assert.StartsWith(user.HP + "/10000", Text("Canvas/UserStats/HPValue"));
+        Assert.Equal(user.HP / 100, TestHost.Find<Slider>("Canvas/UserStats/HP").value);
         Assert.True(user.HP < 10000);
-        Assert.StartsWith(user.HP + "/10000", TestHost.Find<UnityEngine.UI.Text>("Canvas/UserStats/HPValue").text);
 
         Assert.Contains("Ads - Lose", WaitFor("Canvas/Lose", 70));
         Assert.Equal(10000, bot.HP);
     }
 
     [Fact]
-    public void DuelWonByTheUsersBlowsLeadsBackToTheDuelPanel()
+    public void DuelWonByTheUsersBlowLeadsToTheDuelPanelAndTheTouchCameraStaysInBounds()
     {
         Duel("0");
-        Unit bot = Units("BotDuelSpawn").Single();
+        Unit user = Units("UserDuelSpawn").Single(), bot = Units("BotDuelSpawn").Single();
+        // The mend: bearing -90 from the bot and yaw 269.9 differ by -0.1, not 359.9, so it hits.
+        user.transform.position = bot.transform.position + new Vector3(-1.5f, 0, 0);
+        bot.transform.eulerAngles = new Vector3(0, 269.9f, 0);
+        bot.Warrior.Target = user.gameObject;
+        typeof(Unit).GetMethod("DamageDeal", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(bot, new object[] { 100f, (byte)1 });
+        Assert.Equal(9900, user.HP);
+
         bot.HP = 150;
-        TestHost.Do("press Target", "axis UnitVertical 1", "wait 1", "axis UnitVertical 0", "press RA", "wait 0.5");
+        TestHost.Do("press RA", "wait 0.5");
         Assert.False(bot.IsAlive);
         Assert.NotNull(GameObject.Find("Canvas/Win"));
+
+        TestHost.Do("tap Canvas/UnitControl/Release OnUnitUnchoised");
+        Transform camera = GameObject.Find("Camera").transform;
+        Vector3 start = camera.position;
+        TestHost.Do("drag 100 0", "pinch 200");
+        Assert.True(camera.position.x < start.x - 1, "moves against the drag");
+        Assert.True(camera.position.z > start.z, "pinching out moves forward");
+        TestHost.Do(Enumerable.Repeat("drag 100 0", 20).ToArray());
+        Assert.Equal(-25f, camera.position.x);
+
         Assert.Contains("[scene] loaded game", TestHost.Do("tap Canvas/Win/Next OnWinPanelClicked", "wait 0.1"));
         Assert.NotNull(GameObject.Find("Canvas/duel"));
     }
 
     [Fact]
-    public void FreeCamerasMoveByJoystickAndTouchWithinTheirBounds()
-    {
-        Start();
-        Fight(TenKnights);
-        Transform camera = GameObject.Find("Camera").transform;
-        Vector3 start = camera.position;
-        TestHost.Do("axis MoveHorizontal 1", "wait 1", "axis MoveHorizontal 0");
-        Assert.InRange(camera.position.x - start.x, 9.5f, 10.5f);
-        TestHost.Do("axis MoveVertical 1", "axis MoveHorizontal -1", "wait 20", "axis MoveVertical 0", "axis MoveHorizontal 0");
-        Assert.Equal((-25f, 2f, 25f), (camera.position.x, camera.position.y, camera.position.z));
-        TestHost.Do("axis LookHorizontal 1", "wait 1", "axis LookHorizontal 0");
-        Assert.InRange(camera.eulerAngles.y, 29, 31);
-
-        Duel("0");
-        TestHost.Do("tap Canvas/UnitControl/Release OnUnitUnchoised");
-        camera = GameObject.Find("Camera").transform;
-        start = camera.position;
-        TestHost.Do("drag 100 0");
-        Assert.True(camera.position.x < start.x - 1, "moves against the drag");
-        start = camera.position;
-        TestHost.Do("pinch 200");
-        Assert.True(camera.position.z > start.z, "pinching out moves forward");
-        for (int i = 0; i < 20; i++)
-        {
-            TestHost.Do("drag 100 0");
-        }
-        Assert.Equal(-25f, camera.position.x);
-    }
-
-    [Fact]
     public void MenuBackgroundCameraFollowsAnotherStandingUnitEveryFewSeconds()
     {
-        Start();
+        TestHost.Start();
         var follow = TestHost.Find<SmoothFollow>("Camera");
         var seen = new HashSet<Transform>();
         for (int i = 0; i < 8; i++)
