@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -44,10 +45,10 @@ public class ConfigurationService : Service
         LevelStatusesCtl[0] = LevelStatus.Opened;
         LevelStatusesCtl[LevelStatusesCtl.Length - 1] = LevelStatus.Developing;
 
-        _musicVolume = PlayerPrefs.HasKey(MusicVolumeKey) ? PlayerPrefs.GetFloat(MusicVolumeKey) : _musicVolume;
-        _soundsVolume = PlayerPrefs.HasKey(SoundsVolumeKey) ? PlayerPrefs.GetFloat(SoundsVolumeKey) : _soundsVolume;
-        _musicStatus = PlayerPrefs.HasKey(MusicStatusKey) ? PlayerPrefs.GetInt(MusicStatusKey) != 0 : _musicStatus;
-        _soundStatus = PlayerPrefs.HasKey(SoundStatusKey) ? PlayerPrefs.GetInt(SoundStatusKey) != 0 : _soundStatus;
+        _musicVolume = PlayerPrefs.GetFloat(MusicVolumeKey, _musicVolume);
+        _soundsVolume = PlayerPrefs.GetFloat(SoundsVolumeKey, _soundsVolume);
+        _musicStatus = PlayerPrefs.GetInt(MusicStatusKey, 1) != 0;
+        _soundStatus = PlayerPrefs.GetInt(SoundStatusKey, 1) != 0;
     }
 
     public override void Execute()
@@ -64,10 +65,7 @@ public class ConfigurationService : Service
         {
             _musicVolume = value;
             PlayerPrefs.SetFloat(MusicVolumeKey, value);
-            foreach (IOnAudioPreferenceChanged listener in Listeners())
-            {
-                listener.OnMusicVolumeChanged(value);
-            }
+            Tell(listener => listener.OnMusicVolumeChanged(value));
         }
     }
 
@@ -81,10 +79,7 @@ public class ConfigurationService : Service
         {
             _soundsVolume = value;
             PlayerPrefs.SetFloat(SoundsVolumeKey, value);
-            foreach (IOnAudioPreferenceChanged listener in Listeners())
-            {
-                listener.OnSoundVolumeChanged(value);
-            }
+            Tell(listener => listener.OnSoundVolumeChanged(value));
         }
     }
 
@@ -98,10 +93,7 @@ public class ConfigurationService : Service
         {
             _musicStatus = value;
             PlayerPrefs.SetInt(MusicStatusKey, value ? 1 : 0);
-            foreach (IOnAudioPreferenceChanged listener in Listeners())
-            {
-                listener.OnMusicStatusChanged(value);
-            }
+            Tell(listener => listener.OnMusicStatusChanged(value));
         }
     }
 
@@ -115,16 +107,16 @@ public class ConfigurationService : Service
         {
             _soundStatus = value;
             PlayerPrefs.SetInt(SoundStatusKey, value ? 1 : 0);
-            foreach (IOnAudioPreferenceChanged listener in Listeners())
-            {
-                listener.OnSoundStatusChanged(value);
-            }
+            Tell(listener => listener.OnSoundStatusChanged(value));
         }
     }
 
-    private IOnAudioPreferenceChanged[] Listeners()
+    private void Tell(Action<IOnAudioPreferenceChanged> change)
     {
         Transform root = transform.parent != null ? transform.parent : transform;
-        return root.GetComponentsInChildren<IOnAudioPreferenceChanged>();
+        foreach (IOnAudioPreferenceChanged listener in root.GetComponentsInChildren<IOnAudioPreferenceChanged>())
+        {
+            change(listener);
+        }
     }
 }
