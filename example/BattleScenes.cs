@@ -42,11 +42,11 @@ public static class BattleScenes
 
         GameObject win = Kit.Ui("Win", canvas, 600, false);
         Kit.Label("Title", win, "Victory!");
-        Relay.On(Kit.Press("Next", win), canvas);
+        Kit.Press("Next", win);
         GameObject lose = Kit.Ui("Lose", canvas, 600, false);
         Kit.Label("Title", lose, "Defeat");
-        Relay.On(Kit.Press("Retry", lose), canvas);
-        Relay.On(Kit.Press("Rebuild", lose), canvas);
+        Kit.Press("Retry", lose);
+        Kit.Press("Rebuild", lose);
         Kit.Set(ui, "_winPanel", win);
         Kit.Set(ui, "_losePanel", lose);
 
@@ -155,24 +155,4 @@ public static class BattleScenes
         Kit.Set(states, "_damageValue", Kit.Label("Damage", panel));
         return states;
     }
-}
-
-/// <summary>
-/// The host's stand-in for a Button's On Click list: a tap on the button sends the same method on to
-/// the object whose script handles it.
-/// </summary>
-public class Relay : MonoBehaviour
-{
-    public GameObject Target;
-
-    public static void On(Button button, GameObject target)
-    {
-        button.gameObject.AddComponent<Relay>().Target = target;
-    }
-
-    public void OnTryAgain() { Target.SendMessage("OnTryAgain"); }
-    public void OnWinPanelClicked() { Target.SendMessage("OnWinPanelClicked"); }
-    public void OnLosePanelClicked() { Target.SendMessage("OnLosePanelClicked"); }
-    public void OnLoseRebuildArmy() { Target.SendMessage("OnLoseRebuildArmy"); }
-    public void OnUnitUnchoised() { Target.SendMessage("OnUnitUnchoised"); }
 }

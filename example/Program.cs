@@ -109,8 +109,8 @@ public static class Commands
 
     /// <summary>
     /// Presses a control: its button or slider sends each of METHOD (comma-separated, as the
-    /// control's listeners) with ARG to the receiver it was wired to, the nearest object upwards
-    /// that has the method.
+    /// control's listeners) with ARG to the receiver it was wired to: the nearest object upwards
+    /// of the control, or of its Relay's target, that has the method.
     /// </summary>
     private static void Tap(GameObject target, string methods, string arg)
     {
@@ -123,7 +123,8 @@ public static class Commands
         foreach (string method in methods.Split(','))
         {
             MethodInfo receiver = null;
-            Transform node = target.transform;
+            Relay relay = target.GetComponent<Relay>();
+            Transform node = relay != null ? relay.Target.transform : target.transform;
             while (node != null && (receiver = Receiver(node, method, arg == null ? 0 : 1)) == null)
             {
                 node = node.parent;
