@@ -144,6 +144,7 @@ public static class Commands
             if (slider != null && value is float)
             {
                 slider.value = (float)value;
+                value = slider.value;
             }
             node.gameObject.SendMessage(method, value);
         }

@@ -10,7 +10,8 @@ public class LoadingTests
     private static List<string> Play()
     {
         TestHost.Start();
-        List<string> log = TestHost.Do("tap Canvas/main/Play OnPlay", "wait 0.02");
+        List<string> log = TestHost.Do("tap Canvas/main/Battle OnConfimClick", "tap Canvas/level/Battle OnArmyPanel",
+            "tap Canvas/army/Back OnMainPanel", "tap Canvas/main/Play OnPlay", "wait 0.02");
         Assert.Contains("[scene] loaded loading", log);
         return log;
     }
@@ -48,6 +49,10 @@ public class LoadingTests
         TestHost.Do("wait 10");
         Assert.Equal(error, Text("Canvas/Status"));
         Assert.Contains("[scene] loaded game", TestHost.Do("tap Canvas/TryAgain OnTryAgain", "wait 0.1"));
+        // The army panel seen before Play still chooses and places a unit: its price comes off.
+        TestHost.Do("tap Canvas/main/Battle OnConfimClick", "tap Canvas/level/Battle OnArmyPanel",
+            "tap Canvas/army/Units/List/2 OnUnitClick", "tap Canvas/army/Grid/Grid0/1_1 OnClicked");
+        Assert.Equal("520", Text("Canvas/army/Gold/Amount"));
     }
 
     [Fact]

@@ -47,6 +47,9 @@ public class MenuTests
         TestHost.Do("tap Canvas/main/Settings OnConfigPanel");
         Assert.Contains("MusicVolume value=0.30", TestHost.Show("Canvas/config"));
         Assert.Contains("Off \"off\"", TestHost.Show("Canvas/config/Music"));
+        // A slider hands its listeners its own, clamped value.
+        TestHost.Do("tap Canvas/config/MusicVolume set_OnMusicValueChanged 1.5");
+        Assert.Equal(1f, TestHost.Service<ConfigurationService>().MusicVolume);
     }
 
     [Fact]
