@@ -7,16 +7,12 @@ namespace UnityEngine
     {
         public static int width { get { return 1920; } }
         public static int height { get { return 1080; } }
-        public static float dpi { get { return 96f; } }
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
+        public float fieldOfView { get; } = 60f;
+        public float nearClipPlane { get; } = 0.3f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public static Camera main
@@ -56,14 +52,6 @@ namespace UnityEngine
             dir = dir * (1f / len);
             Vector3 origin = transform.position + transform.rotation * (local * nearClipPlane);
             return new Ray(origin, dir);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            float nx = position.x / Screen.width * 2f - 1f;
-            float ny = position.y / Screen.height * 2f - 1f;
-            Vector3 local = new Vector3(nx * TanHalf * aspect * position.z, ny * TanHalf * position.z, position.z);
-            return transform.position + transform.rotation * local;
         }
     }
 }

@@ -4,42 +4,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; } = new Vector3(0f, 0f, 0f);
         public Vector3 angularVelocity { get; set; } = new Vector3(0f, 0f, 0f);
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
-        public float mass { get; set; } = 1f;
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;   // kept, but no gravity is applied
-
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            float m = mass <= 0f ? 1f : mass;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity = velocity + force * (Time.fixedDeltaTime / m); break;
-                case ForceMode.Acceleration: velocity = velocity + force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity = velocity + force * (1f / m); break;
-                default: velocity = velocity + force; break;
-            }
-        }
-
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
+        public float angularDrag { get; } = 0.05f;
     }
 
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
         public Rigidbody attachedRigidbody
@@ -93,39 +67,23 @@ namespace UnityEngine
     {
         public Collider collider { get; private set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get; private set; }
-        public Vector3 relativeVelocity { get; private set; }
 
         internal Collision(Collider other)
         {
             collider = other;
-            rigidbody = other.attachedRigidbody;
-            relativeVelocity = new Vector3(0f, 0f, 0f);
         }
     }
 
     public struct RaycastHit
     {
         internal Collider _collider;
-        internal Vector3 _point;
-        internal Vector3 _normal;
         internal float _distance;
 
         public Collider collider { get { return _collider; } }
-        public Vector3 point { get { return _point; } set { _point = value; } }
-        public Vector3 normal { get { return _normal; } set { _normal = value; } }
-        public float distance { get { return _distance; } set { _distance = value; } }
-        public Transform transform { get { return _collider is null ? null : _collider.transform; } }
-        public Rigidbody rigidbody { get { return _collider is null ? null : _collider.attachedRigidbody; } }
     }
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
-        public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-
         private sealed class Contact { public Collider a, b; public bool trigger; }
         private static Dictionary<(int, int), Contact> _contacts = new Dictionary<(int, int), Contact>();
 
@@ -138,14 +96,14 @@ namespace UnityEngine
             {
                 if (!go.activeInHierarchy) continue;
                 foreach (Component c in go._components)
-                    if (c is Collider col && !col._destroyed && col.enabled) list.Add(col);
+                    if (c is Collider col && !col._destroyed) list.Add(col);
             }
             return list;
         }
 
         private static bool Valid(Collider c)
         {
-            return Object.IsAlive(c) && c.enabled && c.gameObject.activeInHierarchy;
+            return Object.IsAlive(c) && c.gameObject.activeInHierarchy;
         }
 
         // One fixed step: integrate rigidbodies, then send trigger/collision messages.
@@ -155,7 +113,7 @@ namespace UnityEngine
             {
                 if (!go.activeInHierarchy) continue;
                 Rigidbody rb = go.GetComponent<Rigidbody>();
-                if (rb is null || rb.isKinematic) continue;
+                if (rb is null) continue;
                 Vector3 v = rb.velocity;
                 if (v.x != 0f || v.y != 0f || v.z != 0f) go.transform.position = go.transform.position + v * dt;
                 rb.velocity = v * Math.Max(0f, 1f - rb.drag * dt);
@@ -253,14 +211,6 @@ namespace UnityEngine
         private static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
         // ---- raycasts ----
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(origin, direction, out RaycastHit _, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(origin, direction, out RaycastHit _, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Raycast(origin, direction, out RaycastHit _, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray) { return Raycast(ray.origin, ray.direction, out RaycastHit _, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -270,11 +220,6 @@ namespace UnityEngine
             return hits.Count > 0;
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray) { return Cast(ray.origin, ray.direction, float.PositiveInfinity, DefaultRaycastLayers).ToArray(); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return Cast(ray.origin, ray.direction, maxDistance, DefaultRaycastLayers).ToArray(); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return Cast(ray.origin, ray.direction, maxDistance, layerMask).ToArray(); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction) { return Cast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers).ToArray(); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return Cast(origin, direction, maxDistance, DefaultRaycastLayers).ToArray(); }
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Cast(origin, direction, maxDistance, layerMask).ToArray(); }
 
         // Nearest first; a collider that contains the origin is not hit (as in Unity); triggers are hit.
@@ -287,17 +232,16 @@ namespace UnityEngine
             foreach (Collider c in LiveColliders())
             {
                 if ((layerMask & (1 << (c.gameObject.layer & 31))) == 0) continue;
-                if (!Intersect(c, origin, d, out float t, out Vector3 normal) || t > maxDistance) continue;
-                hits.Add(new RaycastHit { _collider = c, _point = origin + d * t, _normal = normal, _distance = t });
+                if (!Intersect(c, origin, d, out float t) || t > maxDistance) continue;
+                hits.Add(new RaycastHit { _collider = c, _distance = t });
             }
             hits.Sort((x, y) => x._distance.CompareTo(y._distance));
             return hits;
         }
 
-        private static bool Intersect(Collider c, Vector3 o, Vector3 d, out float t, out Vector3 normal)
+        private static bool Intersect(Collider c, Vector3 o, Vector3 d, out float t)
         {
             t = 0f;
-            normal = new Vector3(0f, 0f, 0f);
             Vector3 center = c.WorldCenter;
             if (c.IsSphere)
             {
@@ -309,8 +253,6 @@ namespace UnityEngine
                 if (disc < 0f) return false;
                 t = -b - (float)Math.Sqrt(disc);
                 if (t < 0f) return false;
-                Vector3 n = o + d * t - center;
-                normal = n * (1f / r);
                 return true;
             }
             Vector3 h = c.WorldHalfExtents;
@@ -318,8 +260,6 @@ namespace UnityEngine
             float[] da = { d.x, d.y, d.z };
             float[] ha = { h.x, h.y, h.z };
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-            int axis = -1;
-            float sign = 0f;
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(da[i]) < 1e-12f)
@@ -328,15 +268,13 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (-ha[i] - oa[i]) / da[i], t2 = (ha[i] - oa[i]) / da[i];
-                float s = -1f;
-                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; s = 1f; }
-                if (t1 > tmin) { tmin = t1; axis = i; sign = s; }
+                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
+                if (t1 > tmin) tmin = t1;
                 if (t2 < tmax) tmax = t2;
                 if (tmin > tmax) return false;
             }
-            if (tmin < 0f || axis < 0) return false;
+            if (tmin < 0f) return false;
             t = tmin;
-            normal = new Vector3(axis == 0 ? sign : 0f, axis == 1 ? sign : 0f, axis == 2 ? sign : 0f);
             return true;
         }
     }

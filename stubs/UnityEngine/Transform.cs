@@ -1,11 +1,8 @@
 // Stand-in for UnityEngine.Transform and UnityEngine.RectTransform (Unity is not available here).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World = 0, Self = 1 }
-
     // Shared state of a transform; a RectTransform that replaces a Transform takes over the node.
     internal sealed class TransformNode
     {
@@ -17,7 +14,7 @@ namespace UnityEngine
         public Vector3 localScale = new Vector3(1f, 1f, 1f);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal TransformNode _n;
 
@@ -30,15 +27,11 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (!IsAlive(p)) p = null;
             TransformNode np = p is null ? null : p._n;
             if (np == _n.parent) return;
-            for (TransformNode a = np; a != null; a = a.parent)
-                if (a == _n) { EngineLog.Write("[error] SetParent: " + name + " can't be parented under its own child"); return; }
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
             List<GameObject> subtree = EngineHost.Subtree(_gameObject);
             if (_n.parent != null) _n.parent.children.Remove(_n);
@@ -75,28 +68,6 @@ namespace UnityEngine
             get { TransformNode r = _n; while (r.parent != null) r = r.parent; return r.owner; }
         }
 
-        public int GetSiblingIndex() { return _n.parent == null ? 0 : _n.parent.children.IndexOf(_n); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (_n.parent == null) return;
-            List<TransformNode> list = _n.parent.children;
-            list.Remove(_n);
-            if (index < 0) index = 0;
-            if (index > list.Count) index = list.Count;
-            list.Insert(index, _n);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public bool IsChildOf(Transform p)
-        {
-            if (p is null) return false;
-            for (TransformNode a = _n; a != null; a = a.parent) if (a == p._n) return true;
-            return false;
-        }
-
         public Transform Find(string n)
         {
             TransformNode cur = _n;
@@ -112,21 +83,10 @@ namespace UnityEngine
             return cur.owner;
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            foreach (TransformNode c in _n.children.ToArray()) yield return c.owner;
-        }
-
         // ---- local values ----
         public Vector3 localPosition { get { return _n.localPosition; } set { _n.localPosition = value; } }
         public Quaternion localRotation { get { return _n.localRotation; } set { _n.localRotation = value; } }
         public Vector3 localScale { get { return _n.localScale; } set { _n.localScale = value; } }
-
-        public Vector3 localEulerAngles
-        {
-            get { return _n.localRotation.eulerAngles; }
-            set { _n.localRotation = Quaternion.Euler(value.x, value.y, value.z); }
-        }
 
         // ---- world values ----
         public Vector3 position
@@ -165,43 +125,11 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * new Vector3(0f, 0f, 1f); }
-            set { rotation = Quaternion.LookRotation(value); }
         }
         public Vector3 right { get { return rotation * new Vector3(1f, 0f, 0f); } }
         public Vector3 up { get { return rotation * new Vector3(0f, 1f, 0f); } }
 
         public Vector3 TransformPoint(Vector3 p) { return PointToWorld(_n, p); }
-        public Vector3 InverseTransformPoint(Vector3 p) { return PointToLocal(_n, p); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        // ---- movement ----
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position = position + (relativeTo == Space.Self ? rotation * translation : translation);
-        }
-
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers.x, eulers.y, eulers.z);
-            if (relativeTo == Space.Self) _n.localRotation = _n.localRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target) { if (!(target is null)) LookAt(target.position); }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 d = worldPosition - position;
-            if (d.x * d.x + d.y * d.y + d.z * d.z < 1e-12f) return;
-            rotation = Quaternion.LookRotation(d);
-        }
 
         // ---- math helpers ----
         internal static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
@@ -230,21 +158,12 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 
         internal RectTransform() { }
 
         public Rect rect
         {
-            get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
-        }
-
-        public Vector2 anchoredPosition
-        {
-            get { return new Vector2(localPosition.x, localPosition.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+            get { return new Rect { width = sizeDelta.x }; }
         }
     }
 }
