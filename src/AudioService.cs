@@ -31,31 +31,8 @@ public class AudioService : Service, IOnAudioPreferenceChanged
         _music.loop = true;
     }
 
-    /// <summary>
-    /// Drops the sources of finished one-shot sounds, so keys of dead units don't pile up.
-    /// </summary>
     public override void Execute()
     {
-        List<string> finished = null;
-        foreach (KeyValuePair<string, AudioSource> sound in _sounds)
-        {
-            if (sound.Value == null || (!sound.Value.isPlaying && !sound.Value.loop))
-            {
-                (finished = finished ?? new List<string>()).Add(sound.Key);
-            }
-        }
-        if (finished == null)
-        {
-            return;
-        }
-        foreach (string key in finished)
-        {
-            if (_sounds[key] != null)
-            {
-                Destroy(_sounds[key].gameObject);
-            }
-            _sounds.Remove(key);
-        }
     }
 
     public void PlayMenuTheme()

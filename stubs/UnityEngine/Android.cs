@@ -1,15 +1,13 @@
 // Stand-in for Unity's Android bridge (AndroidJavaObject, AndroidJavaClass): logs every call with its arguments instead of reaching Java (Unity is not available here).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         private readonly string m_ClassName;
-        private readonly Dictionary<string, object> m_Fields = new Dictionary<string, object>();
 
         public AndroidJavaObject(string className, params object[] args)
         {
@@ -23,8 +21,6 @@ namespace UnityEngine
             m_ClassName = className;
         }
 
-        internal string className { get { return m_ClassName; } }
-
         public void Call(string methodName, params object[] args)
         {
             Log(m_ClassName + "." + methodName + "(" + FormatArgs(args) + ")");
@@ -36,11 +32,6 @@ namespace UnityEngine
             return StandIn<ReturnType>(m_ClassName + "." + methodName, methodName);
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Log("static " + m_ClassName + "." + methodName + "(" + FormatArgs(args) + ")");
-        }
-
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
             Log("static " + m_ClassName + "." + methodName + "(" + FormatArgs(args) + ")");
@@ -49,16 +40,7 @@ namespace UnityEngine
 
         public void Set<FieldType>(string fieldName, FieldType val)
         {
-            m_Fields[fieldName] = val;
             Log(m_ClassName + "." + fieldName + " = " + FormatArg(val));
-        }
-
-        // A field set before gives its value back; otherwise a stand-in as for GetStatic.
-        public FieldType Get<FieldType>(string fieldName)
-        {
-            Log(m_ClassName + "." + fieldName);
-            if (m_Fields.TryGetValue(fieldName, out object v) && v is FieldType t) return t;
-            return StandIn<FieldType>(m_ClassName + "." + fieldName, fieldName);
         }
 
         public FieldType GetStatic<FieldType>(string fieldName)
@@ -67,8 +49,6 @@ namespace UnityEngine
             return StandIn<FieldType>(m_ClassName + "." + fieldName, fieldName);
         }
 
-        public void Dispose() { }
-
         public override string ToString() { return m_ClassName; }
 
         // An object asked for is a new quiet stand-in named after where it came from; text is the
@@ -76,7 +56,6 @@ namespace UnityEngine
         private static T StandIn<T>(string objectName, string memberName)
         {
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(objectName, true);
-            if (typeof(T) == typeof(AndroidJavaClass)) return (T)(object)new AndroidJavaClass(objectName, true);
             if (typeof(T) == typeof(string)) return (T)(object)memberName;
             return default(T);
         }
@@ -103,7 +82,5 @@ namespace UnityEngine
         {
             Log("class " + className);
         }
-
-        internal AndroidJavaClass(string className, bool quiet) : base(className, true) { }
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public static string identifier { get { return "com.example.battlesim"; } }
 
-        public static bool isPlaying { get { return true; } }
-
         public static void OpenURL(string url)
         {
             Debug.LogHandler?.Invoke("[url] " + url);

@@ -3,12 +3,10 @@ namespace UnityEngine
 {
     public sealed class Sprite : Object
     {
-        public Sprite() { }
     }
 
     public class Material : Object
     {
-        public Material() { }
     }
 
     public class Projector : Behaviour
@@ -22,18 +20,11 @@ namespace UnityEngine
 
     public sealed class Animation : Behaviour
     {
-        public string lastPlayed { get; private set; }
-        public bool isPlaying { get; private set; }
-
-        // Records the clip and logs it; no clip is known, so it always reports success.
+        // Logs the clip; no clip is known, so it always reports success.
         public bool Play(string animation)
         {
-            lastPlayed = animation;
-            isPlaying = true;
             Debug.LogHandler?.Invoke("[animation] " + gameObject.name + " plays " + animation);
             return true;
         }
-
-        public void Stop() { isPlaying = false; }
     }
 }

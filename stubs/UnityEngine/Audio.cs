@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public AudioClip() { }
     }
 
     public class AudioSource : Behaviour
@@ -16,8 +15,6 @@ namespace UnityEngine
         private bool m_IsPlaying;
 
         public bool loop;
-        public bool playOnAwake = true;
-        public float time;
 
         // A different clip stops the source, as in Unity.
         public AudioClip clip
@@ -59,7 +56,6 @@ namespace UnityEngine
         public void Play()
         {
             m_IsPlaying = true;
-            time = 0f;
             Debug.LogHandler?.Invoke("[audio] play " + ClipName(m_Clip) + " vol=" + Vol(m_Volume) + " mute=" + m_Mute + " loop=" + loop);
         }
 
@@ -67,13 +63,6 @@ namespace UnityEngine
         {
             m_IsPlaying = false;
             Debug.LogHandler?.Invoke("[audio] stop " + ClipName(m_Clip));
-        }
-
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            Debug.LogHandler?.Invoke("[audio] one-shot " + ClipName(clip) + " vol=" + Vol(m_Volume * volumeScale) + " mute=" + m_Mute);
         }
 
         private void LogState()

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // One line a key: key \t type (int, float or string) \t value, invariant culture.
+        // One line a key: key \t type (int or float) \t value, invariant culture.
         public static string FilePath = "PlayerPrefs.txt";
 
         private static Dictionary<string, object> s_Values;
@@ -24,37 +24,15 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Values[key] = value; Save(); }
         public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
-        public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
         {
             return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue)
         {
             return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue)
-        {
-            return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
         }
 
         public static void Save()
@@ -64,9 +42,8 @@ namespace UnityEngine
             {
                 string type, text;
                 if (pair.Value is int i) { type = "int"; text = i.ToString(CultureInfo.InvariantCulture); }
-                else if (pair.Value is float f) { type = "float"; text = f.ToString("R", CultureInfo.InvariantCulture); }
-                else { type = "string"; text = Escape((string)pair.Value); }
-                sb.Append(Escape(pair.Key)).Append('\t').Append(type).Append('\t').Append(text).Append('\n');
+                else { type = "float"; text = ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture); }
+                sb.Append(pair.Key).Append('\t').Append(type).Append('\t').Append(text).Append('\n');
             }
             File.WriteAllText(FilePath, sb.ToString());
         }
@@ -82,7 +59,7 @@ namespace UnityEngine
             {
                 string[] parts = line.Split('\t');
                 if (parts.Length != 3) continue;
-                string key = Unescape(parts[0]);
+                string key = parts[0];
                 switch (parts[1])
                 {
                     case "int":
@@ -91,33 +68,8 @@ namespace UnityEngine
                     case "float":
                         if (float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) s_Values[key] = f;
                         break;
-                    case "string":
-                        s_Values[key] = Unescape(parts[2]);
-                        break;
                 }
             }
-        }
-
-        // Tabs, line breaks and backslashes in keys and texts are escaped, so a line stays a line.
-        private static string Escape(string s)
-        {
-            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-        }
-
-        private static string Unescape(string s)
-        {
-            var sb = new StringBuilder(s.Length);
-            for (int i = 0; i < s.Length; i++)
-            {
-                char c = s[i];
-                if (c == '\\' && i + 1 < s.Length)
-                {
-                    char n = s[++i];
-                    sb.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
-                }
-                else sb.Append(c);
-            }
-            return sb.ToString();
         }
     }
 }

@@ -1,16 +1,7 @@
-// Stand-in for Unity's UI (UnityEngine.UI: Graphic, Text, Image, Button, Slider, InputField): plain state, no drawing (Unity is not available here).
-namespace UnityEngine.EventSystems
-{
-    public abstract class UIBehaviour : MonoBehaviour
-    {
-    }
-}
-
+// Stand-in for Unity's UI (UnityEngine.UI: Graphic, Text, Image, Button, Slider): plain state, no drawing (Unity is not available here).
 namespace UnityEngine.UI
 {
-    using UnityEngine.EventSystems;
-
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
         private Color m_Color = Color.white;
 
@@ -23,27 +14,19 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         private string m_Text = "";
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public int fontSize { get; set; } = 14;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        private float m_FillAmount = 1f;
-
         public Sprite sprite { get; set; }
-        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
     }
@@ -54,25 +37,16 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        private float m_MinValue;
         private float m_MaxValue = 1f;
         private float m_Value;
 
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
 
-        // Clamped to minValue..maxValue, as Unity's.
+        // Clamped to 0..maxValue, as Unity's.
         public virtual float value
         {
             get { return m_Value; }
-            set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
+            set { m_Value = Mathf.Clamp(value, 0f, m_MaxValue); }
         }
-    }
-
-    public class InputField : Selectable
-    {
-        private string m_Text = "";
-
-        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
     }
 }

@@ -3,25 +3,17 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        internal int _index;
         internal string _name;
 
         public string name { get { return _name ?? ""; } }
-        public int buildIndex { get { return _index; } }
-        public bool isLoaded { get { return _index >= 0; } }
-        public bool IsValid() { return _index >= 0; }
     }
-
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
 
     public static class SceneManager
     {
-        public static int sceneCountInBuildSettings { get { return EngineHost.SceneCount; } }
-
         public static Scene GetActiveScene()
         {
             int i = EngineHost.ActiveSceneIndex;
-            return new Scene { _index = i, _name = EngineHost.SceneName(i) };
+            return new Scene { _name = EngineHost.SceneName(i) };
         }
 
         public static void LoadScene(int sceneBuildIndex)
@@ -33,11 +25,6 @@ namespace UnityEngine.SceneManagement
         {
             int i = EngineHost.SceneIndex(sceneName);
             if (Check(i, sceneName)) EngineHost.RequestScene(i);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return Check(sceneBuildIndex, sceneBuildIndex.ToString()) ? EngineHost.RequestSceneAsync(sceneBuildIndex) : null;
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
