@@ -1,17 +1,15 @@
-// Stand-in for UnityEngine's yield instructions: YieldInstruction, WaitForSeconds, Coroutine, AsyncOperation (Unity is not available here).
+// Stand-in for UnityEngine's yield instructions: WaitForSeconds, Coroutine, AsyncOperation (Unity is not available here).
 using System.Collections;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float _seconds;
         public WaitForSeconds(float seconds) { _seconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour _owner;
         internal IEnumerator _routine;
@@ -23,14 +21,11 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { _owner = owner; _routine = routine; }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int _sceneIndex = -1;
         internal int _frames;
 
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }

@@ -1,13 +1,10 @@
 // Stand-in for UnityEngine.GameObject (Unity is not available here).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> _components = new List<Component>();
@@ -19,19 +16,12 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
             _transform = new Transform();
             Attach(_transform);
             EngineHost.Register(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         public GameObject gameObject { get { return this; } }
@@ -47,8 +37,6 @@ namespace UnityEngine
                 return p is null || p._gameObject.activeInHierarchy;
             }
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -86,11 +74,6 @@ namespace UnityEngine
             if (_destroyed) return null;
             if (componentType == typeof(RectTransform)) return EnsureRectTransform();
             if (componentType == typeof(Transform)) return _transform;
-            if (componentType.IsAbstract || !typeof(Component).IsAssignableFrom(componentType))
-            {
-                EngineLog.Write("[error] AddComponent: can't add " + componentType.Name + " to " + name);
-                return null;
-            }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             Attach(c);
             Cloner.FillNullSerialized(c);
@@ -104,13 +87,6 @@ namespace UnityEngine
             foreach (Component c in _components)
                 if (IsAlive(c) && c is T t) return t;
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in _components)
-                if (IsAlive(c) && type.IsInstanceOfType(c)) return c;
-            return null;
         }
 
         public T[] GetComponents<T>()
@@ -198,29 +174,10 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in EngineHost.AllObjectsArray())
-                if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in EngineHost.AllObjectsArray())
-                if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
-
         // ---- SendMessage ----
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             if (activeInHierarchy)
@@ -231,48 +188,11 @@ namespace UnityEngine
                     MethodInfo m = Callbacks.FindMessageMethod(mb.GetType(), methodName, value != null);
                     if (m == null) continue;
                     received = true;
-                    object[] args = null;
-                    ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 1)
-                    {
-                        if (!TryConvert(value, ps[0].ParameterType, out object arg))
-                        {
-                            EngineLog.Write("[SendMessage] " + methodName + ": can't pass " + value + " as " + ps[0].ParameterType.Name);
-                            continue;
-                        }
-                        args = new object[] { arg };
-                    }
-                    EngineHost.Invoke(mb, m, args);
+                    EngineHost.Invoke(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : null);
                 }
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
                 EngineLog.Write("[SendMessage] no receiver for " + methodName + " on " + name + (activeInHierarchy ? "" : " (inactive)"));
-        }
-
-        private static bool TryConvert(object value, Type type, out object result)
-        {
-            result = null;
-            if (value == null)
-            {
-                result = type.IsValueType ? Activator.CreateInstance(type) : null;
-                return true;
-            }
-            if (type.IsInstanceOfType(value)) { result = value; return true; }
-            try
-            {
-                if (type.IsEnum)
-                {
-                    result = value is string s ? Enum.Parse(type, s, true) : Enum.ToObject(type, value);
-                    return true;
-                }
-                if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(type))
-                {
-                    result = Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-                    return true;
-                }
-            }
-            catch (Exception) { }
-            return false;
         }
     }
 }

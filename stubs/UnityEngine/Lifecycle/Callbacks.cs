@@ -11,7 +11,7 @@ namespace UnityEngine
         private static readonly Dictionary<Type, Callbacks> _cache = new Dictionary<Type, Callbacks>();
         private static readonly Dictionary<(Type, string, bool), MethodInfo> _messages = new Dictionary<(Type, string, bool), MethodInfo>();
 
-        public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy;
+        public MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate;
         public MethodInfo TriggerEnter, TriggerStay, TriggerExit, CollisionEnter, CollisionStay, CollisionExit;
 
         public static Callbacks For(Type t)
@@ -20,13 +20,10 @@ namespace UnityEngine
             cb = new Callbacks
             {
                 Awake = Find(t, "Awake", null),
-                OnEnable = Find(t, "OnEnable", null),
                 Start = Find(t, "Start", null),
                 Update = Find(t, "Update", null),
                 LateUpdate = Find(t, "LateUpdate", null),
                 FixedUpdate = Find(t, "FixedUpdate", null),
-                OnDisable = Find(t, "OnDisable", null),
-                OnDestroy = Find(t, "OnDestroy", null),
                 TriggerEnter = Find(t, "OnTriggerEnter", typeof(Collider)),
                 TriggerStay = Find(t, "OnTriggerStay", typeof(Collider)),
                 TriggerExit = Find(t, "OnTriggerExit", typeof(Collider)),

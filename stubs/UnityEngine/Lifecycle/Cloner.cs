@@ -13,20 +13,10 @@ namespace UnityEngine
         private const int MaxDepth = 7;
         private static readonly Assembly EngineAssembly = typeof(Object).Assembly;
 
-        public static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        public static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
         {
             if (!Object.IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject;
-            if (src is null && original is Component oc) src = oc.gameObject;
-            if (src is null)
-            {
-                Object copy = (Object)NewInstance(original.GetType());
-                Dictionary<object, object> none = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-                CopyFields(original, copy, original.GetType(), typeof(Object), none, 0);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
-
+            GameObject src = (GameObject)original;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             List<Component> pairs = new List<Component>();
             GameObject root;
@@ -43,7 +33,7 @@ namespace UnityEngine
                     t.position = pos.Value;
                     t.rotation = rot.Value;
                 }
-                else if (parent is null || worldStays)
+                else if (parent is null)
                 {
                     t.position = st.position;
                     t.rotation = st.rotation;
@@ -53,7 +43,7 @@ namespace UnityEngine
             if (root.activeInHierarchy)
                 foreach (GameObject go in EngineHost.Subtree(root))
                     if (go.activeInHierarchy) EngineHost.ActivateObject(go);
-            return original is GameObject ? root : (Object)map[original];
+            return root;
         }
 
         private static GameObject CreateTree(GameObject src, Dictionary<object, object> map, List<Component> pairs)
@@ -118,18 +108,6 @@ namespace UnityEngine
         private static object CopyEngineValue(object v, Dictionary<object, object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out object m) ? m : o;
-            if (v is Array a && a.Rank == 1)
-            {
-                Array na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) na.SetValue(CopyEngineValue(a.GetValue(i), map), i);
-                return na;
-            }
-            if (v is IList list && IsList(v.GetType()))
-            {
-                IList nl = (IList)Activator.CreateInstance(v.GetType());
-                foreach (object e in list) nl.Add(CopyEngineValue(e, map));
-                return nl;
-            }
             return v;
         }
 

@@ -18,13 +18,11 @@ namespace UnityEngine
         private static int _activeScene = -1;
         private static int _pendingScene = -1;
         private static AsyncOperation _pendingAsync;
-        private static double _fixedAccumulator;
         private static bool _deferring;
         internal static int _suppress;
 
         public static bool QuitRequested { get; private set; }
         public static void RequestQuit() { QuitRequested = true; }
-        public static float Time { get { return UnityEngine.Time.time; } }
 
         // ---------------- host API ----------------
         public static void RegisterScene(string name, Action build)
@@ -44,27 +42,15 @@ namespace UnityEngine
         {
             UnityEngine.Time._frameCount++;
             RunStarts();
-            _fixedAccumulator += 0.02 * UnityEngine.Time.timeScale;
-            double fixedDt = UnityEngine.Time.fixedDeltaTime;
-            while (fixedDt > 0 && _fixedAccumulator >= fixedDt - 1e-7)
-            {
-                _fixedAccumulator -= fixedDt;
-                UnityEngine.Time._inFixedStep = true;
-                try
-                {
-                    RunPass(2);
-                    Physics.Simulate((float)fixedDt);
-                }
-                finally { UnityEngine.Time._inFixedStep = false; }
-            }
+            RunPass(2);
+            Physics.Simulate(UnityEngine.Time.FrameStep);
             RunStarts();
             RunPass(0);
             RunCoroutines();
             RunPass(1);
             ProcessDestroys();
             ProcessScenes();
-            UnityEngine.Time._time += 0.02 * UnityEngine.Time.timeScale;
-            UnityEngine.Time._unscaledTime += 0.02;
+            UnityEngine.Time._time += 0.02;
             Input.EndFrame();
             CnControls.CnInputManager.EndFrame();
         }
@@ -90,7 +76,6 @@ namespace UnityEngine
             _activeScene = -1;
             _pendingScene = -1;
             _pendingAsync = null;
-            _fixedAccumulator = 0;
             _deferring = false;
             _suppress = 0;
             QuitRequested = false;
@@ -151,11 +136,7 @@ namespace UnityEngine
         {
             foreach (Component c in go._components.ToArray())
             {
-                if (c is Behaviour b && b._onEnableCalled)
-                {
-                    b._onEnableCalled = false;
-                    Invoke(b, Callbacks.For(b.GetType()).OnDisable, null);
-                }
+                if (c is Behaviour b) b._onEnableCalled = false;
                 if (c is MonoBehaviour mb) StopAllCoroutines(mb);
             }
         }
@@ -165,17 +146,15 @@ namespace UnityEngine
             if (_deferring || _suppress > 0) return;
             GameObject go = b._gameObject;
             if (!Object.IsAlive(b) || !go.activeInHierarchy) return;
-            Callbacks cb = Callbacks.For(b.GetType());
             if (!b._awoken)
             {
                 b._awoken = true;
-                Invoke(b, cb.Awake, null);
+                Invoke(b, Callbacks.For(b.GetType()).Awake, null);
                 if (!Object.IsAlive(b) || !go.activeInHierarchy) return;
             }
             if (b.enabled && !b._onEnableCalled)
             {
                 b._onEnableCalled = true;
-                Invoke(b, cb.OnEnable, null);
                 if (!b._started && !b._startQueued)
                 {
                     b._startQueued = true;
@@ -189,16 +168,12 @@ namespace UnityEngine
             if (_deferring || _suppress > 0 || !b._awoken || b._destroyed) return;
             if (!b._gameObject.activeInHierarchy) return;
             if (b.enabled) AwakeAndEnable(b);
-            else if (b._onEnableCalled)
-            {
-                b._onEnableCalled = false;
-                Invoke(b, Callbacks.For(b.GetType()).OnDisable, null);
-            }
+            else b._onEnableCalled = false;
         }
 
         private static void RunStarts()
         {
-            for (int round = 0; round < 100 && _startQueue.Count > 0; round++)
+            while (_startQueue.Count > 0)
             {
                 Behaviour[] list = _startQueue.ToArray();
                 _startQueue.Clear();
@@ -250,8 +225,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                object r = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
-                if (r is IEnumerator e && target is MonoBehaviour mb) mb.StartCoroutine(e);
+                m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
             }
             catch (Exception ex)
             {
@@ -295,16 +269,12 @@ namespace UnityEngine
             co._yieldFrame = UnityEngine.Time._frameCount;
             co._wait = y;
             if (y is WaitForSeconds w) co._resumeTime = UnityEngine.Time._time + w._seconds;
-            else if (y is IEnumerator nested) co._wait = StartCoroutine(co._owner, nested);
         }
 
         private static bool Ready(Coroutine co)
         {
             if (co._yieldFrame >= UnityEngine.Time._frameCount) return false;
-            object w = co._wait;
-            if (w is WaitForSeconds) return UnityEngine.Time._time >= co._resumeTime - 1e-6;
-            if (w is Coroutine c) return c._done;
-            if (w is AsyncOperation a) return a.isDone;
+            if (co._wait is WaitForSeconds) return UnityEngine.Time._time >= co._resumeTime - 1e-6;
             return true;
         }
 
@@ -316,18 +286,6 @@ namespace UnityEngine
                 if (!Object.IsAlive(co._owner) || !co._owner._gameObject.activeInHierarchy) { co._done = true; continue; }
                 if (Ready(co)) Advance(co);
             }
-            // a coroutine waiting on one that just finished goes on in the same frame
-            for (bool again = true; again;)
-            {
-                again = false;
-                foreach (Coroutine co in _coroutines.ToArray())
-                {
-                    if (co._done || !(co._wait is Coroutine c) || !c._done || !Ready(co)) continue;
-                    if (!Object.IsAlive(co._owner) || !co._owner._gameObject.activeInHierarchy) { co._done = true; continue; }
-                    Advance(co);
-                    again = true;
-                }
-            }
             _coroutines.RemoveAll(c => c._done);
         }
 
@@ -336,13 +294,6 @@ namespace UnityEngine
             string n = routine.GetType().Name;
             int a = n.IndexOf('<'), b = n.IndexOf('>');
             return a >= 0 && b > a ? n.Substring(a + 1, b - a - 1) : n;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine co, IEnumerator routine)
-        {
-            foreach (Coroutine c in _coroutines)
-                if (ReferenceEquals(c._owner, owner) && (ReferenceEquals(c, co) || (routine != null && ReferenceEquals(c._routine, routine))))
-                    c._done = true;
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)
@@ -359,7 +310,7 @@ namespace UnityEngine
 
         private static void ProcessDestroys()
         {
-            for (int round = 0; round < 16 && _destroyQueue.Count > 0; round++)
+            while (_destroyQueue.Count > 0)
             {
                 List<Object> due = new List<Object>();
                 for (int i = 0; i < _destroyQueue.Count; i++)
@@ -391,10 +342,6 @@ namespace UnityEngine
             foreach (GameObject g in list) g._destroying = true;
             foreach (GameObject g in list) DeactivateObject(g);
             foreach (GameObject g in list)
-                foreach (Component c in g._components.ToArray())
-                    if (c is Behaviour b && b._awoken && !b._destroyed)
-                        Invoke(b, Callbacks.For(b.GetType()).OnDestroy, null);
-            foreach (GameObject g in list)
             {
                 foreach (Component c in g._components)
                 {
@@ -409,12 +356,6 @@ namespace UnityEngine
 
         private static void DestroyComponent(Component c)
         {
-            if (c is Behaviour b)
-            {
-                Callbacks cb = Callbacks.For(b.GetType());
-                if (b._onEnableCalled) { b._onEnableCalled = false; Invoke(b, cb.OnDisable, null); }
-                if (b._awoken) Invoke(b, cb.OnDestroy, null);
-            }
             if (c is MonoBehaviour mb) StopAllCoroutines(mb);
             c._destroyed = true;
             c._gameObject?._components.Remove(c);
@@ -458,10 +399,9 @@ namespace UnityEngine
             if (op == null) return;
             op._frames++;
             if (op.progress < 0.9f) op.progress = Math.Min(0.9f, op._frames * 0.1f);
-            else if (op.allowSceneActivation)
+            else
             {
                 op.progress = 1f;
-                op.isDone = true;
                 _pendingAsync = null;
                 LoadSceneNow(op._sceneIndex);
             }
@@ -472,7 +412,6 @@ namespace UnityEngine
             foreach (GameObject go in AllObjectsArray())
                 if (!go._destroyed && go._transform.parent is null && !go._dontDestroyOnLoad) DestroyNow(go);
             _activeScene = index;
-            UnityEngine.Time._levelLoadTime = UnityEngine.Time._time;
             _deferring = true;
             try { _scenes[index].build?.Invoke(); }
             finally { _deferring = false; }
