@@ -1,6 +1,5 @@
 // Stand-in for Unity's script-message lookup (Unity is not available here): finds Awake, Update, ... by reflection.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
@@ -8,16 +7,13 @@ namespace UnityEngine
     internal sealed class Callbacks
     {
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        private static readonly Dictionary<Type, Callbacks> _cache = new Dictionary<Type, Callbacks>();
-        private static readonly Dictionary<(Type, string, bool), MethodInfo> _messages = new Dictionary<(Type, string, bool), MethodInfo>();
 
         public MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate;
         public MethodInfo TriggerEnter, TriggerStay, TriggerExit, CollisionEnter, CollisionStay, CollisionExit;
 
         public static Callbacks For(Type t)
         {
-            if (_cache.TryGetValue(t, out Callbacks cb)) return cb;
-            cb = new Callbacks
+            return new Callbacks
             {
                 Awake = Find(t, "Awake", null),
                 Start = Find(t, "Start", null),
@@ -31,8 +27,6 @@ namespace UnityEngine
                 CollisionStay = Find(t, "OnCollisionStay", typeof(Collision)),
                 CollisionExit = Find(t, "OnCollisionExit", typeof(Collision)),
             };
-            _cache[t] = cb;
-            return cb;
         }
 
         private static bool IsEngineBase(Type k)
@@ -59,8 +53,6 @@ namespace UnityEngine
         // SendMessage target: a method with 0 or 1 parameter; with an argument the 1-parameter form is preferred.
         public static MethodInfo FindMessageMethod(Type t, string name, bool hasArg)
         {
-            (Type, string, bool) key = (t, name, hasArg);
-            if (_messages.TryGetValue(key, out MethodInfo found)) return found;
             MethodInfo zero = null, one = null;
             for (Type k = t; k != null && !IsEngineBase(k); k = k.BaseType)
             {
@@ -72,12 +64,8 @@ namespace UnityEngine
                     else if (n == 1 && one == null) one = m;
                 }
             }
-            found = hasArg ? (one ?? zero) : (zero ?? one);
-            _messages[key] = found;
-            return found;
+            return hasArg ? (one ?? zero) : (zero ?? one);
         }
-
-        public static void Clear() { _cache.Clear(); _messages.Clear(); }
     }
 
     internal static class EngineLog

@@ -81,7 +81,6 @@ namespace UnityEngine
             QuitRequested = false;
             UnityEngine.Time.Reset();
             Physics.ResetState();
-            Callbacks.Clear();
             Object.ResetIds();
             ResetOtherStubs();
         }
