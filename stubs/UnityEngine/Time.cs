@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public static float time { get { return (float)_time; } }
         public static float deltaTime { get { return FrameStep; } }
-        public static float fixedDeltaTime { get { return FrameStep; } }
 
         internal static void Reset()
         {
