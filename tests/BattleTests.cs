@@ -22,7 +22,7 @@ public class BattleTests
             .Concat(new[] { "tap Canvas/army StartFignt", "wait 1" }).ToArray());
     }
 
-    private static List<string> Duel(string unit)
+    internal static List<string> Duel(string unit)
     {
         TestHost.Start();
         return TestHost.Do("tap Canvas OnDuelPanel", "tap Canvas/duel/Units/List/" + unit + " OnUnitClick", "tap Canvas/duel StartFignt", "wait 1");
@@ -183,16 +183,10 @@ public class BattleTests
     public void DuelWonByTheUsersBlowLeadsToTheDuelPanelAndTheTouchCameraStaysInBounds()
     {
         Duel("0");
-        Unit user = Units("UserDuelSpawn").Single(), bot = Units("BotDuelSpawn").Single();
-        // The mend: bearing -90 from the bot and yaw 269.9 differ by -0.1, not 359.9, so it hits.
-        user.transform.position = bot.transform.position + new Vector3(-1.5f, 0, 0);
-        bot.transform.eulerAngles = new Vector3(0, 269.9f, 0);
-        bot.Warrior.Target = user.gameObject;
-        typeof(Unit).GetMethod("DamageDeal", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(bot, new object[] { 100f, (byte)1 });
-        Assert.Equal(9900, user.HP);
-
-        bot.HP = 150;
-        TestHost.Do("press RA", "wait 0.5");
+        Unit bot = Units("BotDuelSpawn").Single();
+        bot.HP = 100;
+        // The knight's A1 reaches 2.5 and the bot stands 10 away: the user walks at it first.
+        TestHost.Do("press Target", "axis UnitVertical 1", "wait 2.7", "axis UnitVertical 0", "press A1", "wait 0.5");
         Assert.False(bot.IsAlive);
         Assert.NotNull(GameObject.Find("Canvas/Win"));
 

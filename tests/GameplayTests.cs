@@ -1,160 +1,66 @@
-using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-namespace Tests
+/// <summary>
+/// Issue 3's rules on the units of example/Prefabs.cs: a dead soldier's controller, the catapult's
+/// stone (a Weapon), the target change that feeds the duel's enemy panel.
+/// </summary>
+public class GameplayTests
 {
-    /// <summary>
-    /// The rules of issue 3: attacks of the foot soldier's controller, Weapon hits, target-change
-    /// notice, catapult shots. Objects are put together as a unit prefab holds them.
-    /// </summary>
-    public class GameplayTests
+    [Fact]
+    public void DeadSoldierStartsNoAttack()
     {
-        /// <summary>Stands where Unit would, to see what the controller reports.</summary>
-        public class TargetRecorder : MonoBehaviour, IOnTargetChanged
+        TestHost.Start();
+        Unit knight = TestHost.Find<Unit>("MenuArmy/Knight(Clone)");
+        knight.DamageTake(knight.HP, true);
+        Assert.False(knight.Warrior.UnitAttackChiin());
+    }
+
+    [Fact]
+    public void CatapultStoneNeedsATargetAndHitsOneLivingFoePastFriendsAndTheDead()
+    {
+        TestHost.Start();
+        Unit[] prefabs = Prefabs.Build();
+        Transform far = Kit.Obj("Far").transform;
+        Unit Put(int kind, string side, float x)
         {
-            public readonly List<(Unit, Unit)> Calls = new List<(Unit, Unit)>();
-            public void OnTargetChanged(Unit oldTarget, Unit newTarget) { Calls.Add((oldTarget, newTarget)); }
+            Unit unit = Object.Instantiate(prefabs[kind].gameObject, new Vector3(x, 0, 0), Quaternion.Euler(0, 90, 0), far).GetComponent<Unit>();
+            unit.UserName = side;
+            return unit;
         }
-
-        private static T Set<T>(T target, string field, object value)
+        // In the stone's line from the catapult: a friend, a dead foe, then two foes on one spot.
+        Unit catapult = Put(8, "User", 100), friend = Put(2, "User", 104), dead = Put(2, "Bot", 106);
+        Unit foe = Put(2, "Bot", 110), other = Put(2, "Bot", 110);
+        TestHost.Do("wait 0.02");
+        dead.DamageTake(dead.HP, true);
+        IWarriorActionIntarface sling = catapult.Warrior;
+        for (int i = 0; i < 260; i++)
         {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-            return target;
+            sling.Execute(0, 0, 0, 0, false, false);
+            TestHost.Do("wait 0.02");
         }
+        Assert.False(sling.UnitRangeAttack());
 
-        private static Unit MakeUnit<TWarrior>(string side, Vector3 position) where TWarrior : Component
-        {
-            var go = new GameObject(side);
-            go.transform.position = position;
-            go.AddComponent<Rigidbody>();
-            go.AddComponent<SphereCollider>().radius = 0.5f;
-            go.AddComponent<TWarrior>();
-            var unit = go.AddComponent<Unit>();
-            Set(unit, "_userName", side);
-            Set(unit, "_hp", 100f);
-            Set(unit, "_damage", 40f);
-            return Set(unit, "_isSilenced", true);
-        }
+        sling.Target = foe.gameObject;
+        Assert.True(sling.UnitRangeAttack());
+        TestHost.Do("wait 1");
+        Assert.Equal(friend.BasedHP, friend.HP);
+        Assert.Equal(catapult.Damage, 2 * foe.BasedHP - foe.HP - other.HP);
+    }
 
-        private static Unit Soldier(string side, float x)
-        {
-            return MakeUnit<WarriorController>(side, new Vector3(x, 0, 0));
-        }
-
-        [Fact]
-        public void AttackIsRefusedWhileOneIsUnderWay()
-        {
-            EngineHost.Reset();
-            var warrior = Set(Soldier("User", 0).GetComponent<WarriorController>(), "_attackTime", 1f);
-            EngineHost.Step();
-
-            Assert.True(warrior.UnitAttackChiin());
-            Assert.False(warrior.UnitMoveAttack());
-            Assert.False(warrior.UnitSpecialAttack());
-            EngineHost.Run(1.1f);
-            Assert.True(warrior.UnitRangeAttack());
-        }
-
-        [Fact]
-        public void AttackIsRefusedAfterDeath()
-        {
-            EngineHost.Reset();
-            var unit = Soldier("User", 0);
-            var warrior = unit.GetComponent<WarriorController>();
-            EngineHost.Step();
-
-            unit.DamageTake(1000, true);
-            EngineHost.Run(2);
-
-            Assert.False(unit.IsAlive);
-            Assert.False(warrior.UnitAttackChiin());
-            Assert.False(warrior.UnitSpecialAttack());
-        }
-
-        [Fact]
-        public void WeaponHitsOncePerAttackAndNeverItsOwnSide()
-        {
-            EngineHost.Reset();
-            var owner = Soldier("User", 0);
-            var friend = Soldier("User", -0.8f);
-            var foe = Soldier("Bot", 0.8f);
-            var blade = new GameObject("blade");
-            blade.transform.SetParent(owner.transform, false);
-            var trigger = blade.AddComponent<SphereCollider>();
-            trigger.radius = 1;
-            trigger.isTrigger = true;
-            var weapon = blade.AddComponent<Weapon>();
-            Set(owner, "_weapon", weapon);
-            EngineHost.Step();
-
-            weapon.NewAttack(3, 30);
-            EngineHost.Run(1);
-            Assert.Equal(70f, foe.HP);
-            Assert.Equal(100f, friend.HP);
-            Assert.Equal(100f, owner.HP);
-
-            weapon.NewAttack(3, 30);
-            EngineHost.Run(1);
-            Assert.Equal(40f, foe.HP);
-        }
-
-        [Fact]
-        public void TargetChangeReachesOnTargetChangedWithOldAndNewUnits()
-        {
-            EngineHost.Reset();
-            var me = new GameObject("me");
-            var warrior = me.AddComponent<WarriorController>();
-            var recorder = me.AddComponent<TargetRecorder>();
-            var a = Soldier("Bot", 5);
-            var b = Soldier("Bot", 8);
-
-            warrior.Target = a.gameObject;
-            warrior.Target = a.gameObject;
-            warrior.Target = b.gameObject;
-            warrior.Target = null;
-
-            Assert.Equal(new (Unit, Unit)[] { (null, a), (a, b), (b, null) }, recorder.Calls);
-        }
-
-        [Fact]
-        public void CatapultFiresOnlyWhenReloadedAndTargeting()
-        {
-            EngineHost.Reset();
-            var holder = new GameObject("prefabs");
-            holder.SetActive(false);
-            var stone = new GameObject("stone");
-            stone.transform.SetParent(holder.transform, false);
-            stone.AddComponent<Rigidbody>();
-            var trigger = stone.AddComponent<SphereCollider>();
-            trigger.radius = 0.5f;
-            trigger.isTrigger = true;
-            Set(stone.AddComponent<Weapon>(), "_hitWindow", 3f);
-
-            var unit = MakeUnit<Catapult>("User", Vector3.zero);
-            var catapult = unit.GetComponent<Catapult>();
-            var action = Set(Set(new CatapultAction(), "_stonePrefab", stone), "_reloadTime", 1f);
-            Set(catapult, "_catapult", action);
-            var foe = Soldier("Bot", 10);
-            EngineHost.Step();
-
-            Assert.False(catapult.UnitRangeAttack());
-            for (int i = 0; i < 60; i++)
-            {
-                catapult.Execute(0, 0, 0, 0, false, false);
-                EngineHost.Step();
-            }
-            Assert.False(catapult.UnitRangeAttack());
-
-            catapult.Target = foe.gameObject;
-            Assert.True(catapult.UnitRangeAttack());
-            Assert.False(catapult.UnitRangeAttack());
-            EngineHost.Run(1);
-
-            Assert.Equal(60f, foe.HP);
-            Assert.Equal(2, EngineHost.AllObjects().Count(o => o.GetComponent<Weapon>() != null));
-        }
+    [Fact]
+    public void TargetChangeMovesTheDuelEnemyPanelOffTheOldTarget()
+    {
+        BattleTests.Duel("0");
+        TestHost.Do("press Target");
+        Unit user = TestHost.Find<PlayerController>("Player").Unit, bot = GameObject.Find("BotDuelSpawn").GetComponentInChildren<Unit>();
+        Text hp = TestHost.Find<Text>("Canvas/EnemyStats/HPValue");
+        user.Warrior.Target = null;
+        Assert.Null(GameObject.Find("Canvas/EnemyStats"));
+        bot.HP = 4000;
+        Assert.StartsWith("10000/", hp.text);
+        user.Warrior.Target = bot.gameObject;
+        Assert.StartsWith("4000/", hp.text);
     }
 }

@@ -37,14 +37,16 @@ public class MenuTests
     [Fact]
     public void SettingsChangeWhatPlaysAtOnceAndSurviveARestart()
     {
+        const string Config = "tap Canvas/main/Settings OnConfigPanel,OnClickSound";
         TestHost.Start();
-        var log = TestHost.Do("tap Canvas/main/Settings OnConfigPanel",
-            "tap Canvas/config/MusicVolume set_OnMusicValueChanged 0.3", "tap Canvas/config/Music OnMusicClicked");
-        Assert.Contains("[audio] menu_theme vol=0.30 mute=False", log);
-        Assert.Contains("[audio] menu_theme vol=0.30 mute=True", log);
+        TestHost.Do(Config);
+        Assert.Contains("[audio] menu_theme vol=0.30 mute=False", TestHost.Do("tap Canvas/config/MusicVolume set_OnMusicValueChanged 0.3"));
+        Assert.Contains("[audio] menu_theme vol=0.30 mute=True", TestHost.Do("tap Canvas/config/Music OnMusicClicked"));
+        Assert.Contains("[audio] click vol=0.60 mute=False", TestHost.Do("tap Canvas/config/SoundVolume set_OnSoundValueChanged 0.6"));
+        Assert.Contains("[audio] click vol=0.60 mute=True", TestHost.Do("tap Canvas/config/Sound OnSoundClicked"));
         TestHost.Start(keepPrefs: true);
         Assert.Contains("[audio] play menu_theme vol=0.30 mute=True loop=True", TestHost.Log);
-        TestHost.Do("tap Canvas/main/Settings OnConfigPanel");
+        Assert.Contains("[audio] play click vol=0.60 mute=True loop=False", TestHost.Do(Config));
         Assert.Contains("MusicVolume value=0.30", TestHost.Show("Canvas/config"));
         Assert.Contains("Off \"off\"", TestHost.Show("Canvas/config/Music"));
         // A slider hands its listeners its own, clamped value.
@@ -88,7 +90,8 @@ public class MenuTests
     public void LevelPickerStepsOnlyThroughOpenedLevels()
     {
         TestHost.Start();
-        Assert.DoesNotContain("Next", TestHost.Do("tap Canvas/main/Battle OnConfimClick", "tap Canvas/level/Battle OnArmyPanel", "show " + Army + "Level").Last());
+        OpenArmyPanel();
+        Assert.Equal("Level\n  Label \"Level 1\"", TestHost.Show(Army + "Level"));
         TestHost.Start();
         TestHost.Service<ConfigurationService>().LevelStatusesCtl[1] = LevelStatus.Opened;
         OpenArmyPanel();
