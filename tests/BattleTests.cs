@@ -105,7 +105,7 @@ public class BattleTests
         for (int frame = 0; frame < 600; frame++)
         {
             TestHost.Do("wait 0.02");
-            shots.UnionWith(UnityEngine.Object.FindObjectsOfType<Weapon>().Select(w => w.name + " " + ((Unit)Kit.Get(w, "_owner")).UserName));
+            shots.UnionWith(EngineHost.AllObjects().Where(o => o.name.EndsWith("(Clone)")).SelectMany(o => o.GetComponents<Weapon>()).Select(w => w.name + " " + ((Unit)Kit.Get(w, "_owner")).UserName));
         }
         Assert.Contains("CannonBall(Clone) User", shots);
         Assert.Contains("Stone(Clone) User", shots);

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Object (Unity is not available here).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -96,19 +95,6 @@ namespace UnityEngine
                     if (IsAlive(c) && type.IsInstanceOfType(c)) return c;
             }
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> result = new List<T>();
-            foreach (GameObject go in EngineHost.AllObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (go is T g) result.Add(g);
-                foreach (Component c in go._components)
-                    if (IsAlive(c) && c is T t) result.Add(t);
-            }
-            return result.ToArray();
         }
     }
 }
