@@ -166,22 +166,15 @@ namespace UnityEngine
         }
 
         // kind: 0 TriggerEnter, 1 TriggerStay, 2 TriggerExit, 3 CollisionEnter, 4 CollisionStay, 5 CollisionExit
+        private static readonly string[] Messages = { "OnTriggerEnter", "OnTriggerStay", "OnTriggerExit", "OnCollisionEnter", "OnCollisionStay", "OnCollisionExit" };
+
         private static void Send(Contact c, int kind)
         {
-            Func<Callbacks, System.Reflection.MethodInfo> sel;
-            switch (kind)
-            {
-                case 0: sel = cb => cb.TriggerEnter; break;
-                case 1: sel = cb => cb.TriggerStay; break;
-                case 2: sel = cb => cb.TriggerExit; break;
-                case 3: sel = cb => cb.CollisionEnter; break;
-                case 4: sel = cb => cb.CollisionStay; break;
-                default: sel = cb => cb.CollisionExit; break;
-            }
             bool trigger = kind < 3;
             GameObject ga = c.a.gameObject, gb = c.b.gameObject;
-            EngineHost.SendPhysicsMessage(ga, sel, trigger ? (object)c.b : new Collision(c.b));
-            EngineHost.SendPhysicsMessage(gb, sel, trigger ? (object)c.a : new Collision(c.a));
+            Type argType = trigger ? typeof(Collider) : typeof(Collision);
+            EngineHost.SendPhysicsMessage(ga, Messages[kind], argType, trigger ? (object)c.b : new Collision(c.b));
+            EngineHost.SendPhysicsMessage(gb, Messages[kind], argType, trigger ? (object)c.a : new Collision(c.a));
         }
 
         private static bool Overlap(Collider a, Collider b)

@@ -4,30 +4,9 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    internal sealed class Callbacks
+    internal static class Callbacks
     {
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-
-        public MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate;
-        public MethodInfo TriggerEnter, TriggerStay, TriggerExit, CollisionEnter, CollisionStay, CollisionExit;
-
-        public static Callbacks For(Type t)
-        {
-            return new Callbacks
-            {
-                Awake = Find(t, "Awake", null),
-                Start = Find(t, "Start", null),
-                Update = Find(t, "Update", null),
-                LateUpdate = Find(t, "LateUpdate", null),
-                FixedUpdate = Find(t, "FixedUpdate", null),
-                TriggerEnter = Find(t, "OnTriggerEnter", typeof(Collider)),
-                TriggerStay = Find(t, "OnTriggerStay", typeof(Collider)),
-                TriggerExit = Find(t, "OnTriggerExit", typeof(Collider)),
-                CollisionEnter = Find(t, "OnCollisionEnter", typeof(Collision)),
-                CollisionStay = Find(t, "OnCollisionStay", typeof(Collision)),
-                CollisionExit = Find(t, "OnCollisionExit", typeof(Collision)),
-            };
-        }
 
         private static bool IsEngineBase(Type k)
         {
@@ -35,7 +14,7 @@ namespace UnityEngine
         }
 
         // Most derived declaration first; private methods of base classes count too.
-        private static MethodInfo Find(Type t, string name, Type argType)
+        public static MethodInfo Find(Type t, string name, Type argType)
         {
             for (Type k = t; k != null && !IsEngineBase(k); k = k.BaseType)
             {

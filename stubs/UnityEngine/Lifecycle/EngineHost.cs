@@ -42,12 +42,12 @@ namespace UnityEngine
         {
             UnityEngine.Time._frameCount++;
             RunStarts();
-            RunPass(2);
+            RunPass("FixedUpdate");
             Physics.Simulate(UnityEngine.Time.FrameStep);
             RunStarts();
-            RunPass(0);
+            RunPass("Update");
             RunCoroutines();
-            RunPass(1);
+            RunPass("LateUpdate");
             ProcessDestroys();
             ProcessScenes();
             UnityEngine.Time._time += 0.02;
@@ -148,7 +148,7 @@ namespace UnityEngine
             if (!b._awoken)
             {
                 b._awoken = true;
-                Invoke(b, Callbacks.For(b.GetType()).Awake, null);
+                Invoke(b, Callbacks.Find(b.GetType(), "Awake", null), null);
                 if (!Object.IsAlive(b) || !go.activeInHierarchy) return;
             }
             if (b.enabled && !b._onEnableCalled)
@@ -182,13 +182,13 @@ namespace UnityEngine
                     if (!Object.IsAlive(b) || b._started) continue;
                     if (!b.enabled || !b._onEnableCalled || !b._gameObject.activeInHierarchy) continue;
                     b._started = true;
-                    Invoke(b, Callbacks.For(b.GetType()).Start, null);
+                    Invoke(b, Callbacks.Find(b.GetType(), "Start", null), null);
                 }
             }
         }
 
-        // which: 0 Update, 1 LateUpdate, 2 FixedUpdate
-        private static void RunPass(int which)
+        // name: Update, LateUpdate or FixedUpdate
+        private static void RunPass(string name)
         {
             foreach (GameObject go in AllObjectsArray())
             {
@@ -198,8 +198,7 @@ namespace UnityEngine
                 for (int i = 0; i < n && i < comps.Count; i++)
                 {
                     if (!(comps[i] is Behaviour b) || !b._started || !b._onEnableCalled || !b.enabled || b._destroyed) continue;
-                    Callbacks cb = Callbacks.For(b.GetType());
-                    MethodInfo m = which == 0 ? cb.Update : which == 1 ? cb.LateUpdate : cb.FixedUpdate;
+                    MethodInfo m = Callbacks.Find(b.GetType(), name, null);
                     if (m == null) continue;
                     if (!go.activeInHierarchy) break;
                     Invoke(b, m, null);
@@ -208,13 +207,13 @@ namespace UnityEngine
         }
 
         // Physics messages go to every behaviour of an active object, enabled or not (as in Unity).
-        internal static void SendPhysicsMessage(GameObject go, Func<Callbacks, MethodInfo> select, object arg)
+        internal static void SendPhysicsMessage(GameObject go, string name, Type argType, object arg)
         {
             if (!Object.IsAlive(go) || !go.activeInHierarchy) return;
             foreach (Component c in go._components.ToArray())
             {
                 if (!(c is Behaviour b) || b._destroyed || !go.activeInHierarchy) continue;
-                MethodInfo m = select(Callbacks.For(b.GetType()));
+                MethodInfo m = Callbacks.Find(b.GetType(), name, argType);
                 if (m != null) Invoke(b, m, m.GetParameters().Length == 0 ? null : new object[] { arg });
             }
         }
