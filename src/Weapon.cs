@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A hitting part with a trigger collider: a blade on a unit, the cannon ball, the catapult's stone.
+/// A hitting part with a trigger collider: the cannon ball, the catapult's stone.
 /// NewAttack arms it for _hitWindow seconds; while armed, each living unit of another side that
 /// touches it takes the attack's damage once, up to the attack's number of units.
 /// </summary>
