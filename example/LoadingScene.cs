@@ -25,7 +25,7 @@ public static class LoadingScene
         ads.AddComponent<AdsInitialize>().keyAds = "loading-interstitial";
         Kit.Set(ads.AddComponent<AddsShower>(), "_adsDelay", 60f);
         Kit.Obj("BannerHider").AddComponent<BannerHider>();
-        // Long enough to see the statuses end and the try-again button (80 s).
+        // Long enough to see the statuses end and the try-again button (90 s).
         Kit.Set(Kit.Obj("DropApp").AddComponent<DropAppScript>(), "delay", 120f);
 
         GameObject model = Kit.Obj("Model");

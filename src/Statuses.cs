@@ -9,7 +9,7 @@ public class Statuses : MonoBehaviour
     public Text Status;
     public GameObject ButtonTryAgain;
 
-    private int index = 0;
+    private int index = -1;
     private string[] statuses = new string[] {
         "Loading textures...",
         "Loading 3d models...",

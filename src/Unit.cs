@@ -206,8 +206,8 @@ public class Unit : MonoBehaviour, IOnTargetChanged {
             _attackModule = new UserControllerAttackModule();
         }
 
-        // This assumes the unit has a parent; a root-level unit with a projector throws here.
-        if (_projector != null && transform.parent.GetComponent<SpawnUnits>())
+        // A root-level unit has no spawn to take the projector's material from.
+        if (_projector != null && transform.parent != null && transform.parent.GetComponent<SpawnUnits>())
         {
             _projector.material = transform.parent.GetComponent<SpawnUnits>().CurrentProjector;
         }
@@ -226,12 +226,13 @@ public class Unit : MonoBehaviour, IOnTargetChanged {
     }
 
     /// <summary>
-    /// HP may go negative on the hit, then gets clamped to 0 below. Death runs on every hit that
-    /// leaves HP at or below 0, including hits on a unit that is already dead. noSound mutes only
+    /// HP may go negative on the hit, then gets clamped to 0 below. Death runs once, on the hit that
+    /// leaves HP at or below 0; a unit that is already dead takes no more hits. noSound mutes only
     /// the hit sound, never the death sound.
     /// </summary>
     public void DamageTake(float damage, bool noSound)
     {
+        if (!_isAlive) { return; }
         HP -= damage;
         if (GameUIController.Instance != null) { GameUIController.Instance.OnDamageTaken(_startPoint, damage); }
 
@@ -427,7 +428,7 @@ public class Unit : MonoBehaviour, IOnTargetChanged {
             // axes are passed through with targeting off.
             if (!_isTargetDead && _attackModule.Target)
             {
-                var calcDirection = new Vector2(_moveModule.Vertical, _moveModule.Horizontal);
+                var calcDirection = new Vector2(_moveModule.Horizontal, _moveModule.Vertical);
                 if (!_moveModule.AutoFindPath) { calcDirection = CalculateDirection(this); }
 
                 _warrior.Execute(calcDirection.y, calcDirection.x,

@@ -183,7 +183,15 @@ public class BattleTests
     public void DuelWonByTheUsersBlowLeadsToTheDuelPanelAndTheTouchCameraStaysInBounds()
     {
         Duel("0");
-        Unit bot = Units("BotDuelSpawn").Single();
+        Unit bot = Units("BotDuelSpawn").Single(), user = Units("UserDuelSpawn").Single();
+        // Facing 330 with the bot in reach at bearing -10, just left of ahead: the blow lands.
+        Vector3 botAt = bot.transform.position, userFacing = user.transform.eulerAngles;
+        user.transform.eulerAngles = new Vector3(0, 330, 0);
+        bot.transform.position = user.transform.position + Quaternion.Euler(0, -10, 0) * Vector3.forward * 2;
+        TestHost.Do("press A1");
+        Assert.True(bot.HP < 10000);
+        bot.transform.position = botAt;
+        user.transform.eulerAngles = userFacing;
         bot.HP = 100;
         // The knight's A1 reaches 2.5 and the bot stands 10 away: the user walks at it first.
         TestHost.Do("press Target", "axis UnitVertical 1", "wait 2.7", "axis UnitVertical 0", "press A1", "wait 0.5");

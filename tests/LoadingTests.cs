@@ -25,7 +25,7 @@ public class LoadingTests
     public void DotsAnimateStatusesStepAdsShowAndTryAgainOpensTheGame()
     {
         Play();
-        Assert.Equal("Loading 3d models...", Text("Canvas/Status"));
+        Assert.Equal("Loading textures...", Text("Canvas/Status"));
         var dots = new List<string>();
         for (int i = 0; i < 4; i++)
         {
@@ -35,10 +35,10 @@ public class LoadingTests
         Assert.Equal(new[] { "Loading..", "Loading...", "Loading.", "Loading.." }, dots);
 
         TestHost.Do("wait 8.1");
-        Assert.Equal("Loading sounds...", Text("Canvas/Status"));
+        Assert.Equal("Loading 3d models...", Text("Canvas/Status"));
         Assert.DoesNotContain("Show ads", TestHost.Do("wait 47"));
         Assert.Single(TestHost.Do("wait 10"), l => l == "Show ads");
-        TestHost.Do("wait 10");
+        TestHost.Do("wait 20");
         Assert.Equal("Loading the scene...", Text("Canvas/Status"));
         Assert.Null(GameObject.Find("Canvas/TryAgain"));
 
