@@ -363,16 +363,16 @@ public class Unit : MonoBehaviour, IOnTargetChanged {
 
     /// <summary>
     /// Returns the compass bearing on the XZ plane from obj1 to obj2: 0 means +Z and 90 means +X,
-    /// in the range -180 to 180. For example, a target at (+1, +1) gives 45. The variable named
-    /// angle holds the distance. The axis-aligned cases return early, so the acos never divides by
-    /// zero unless both points coincide, and that case returns 0.
+    /// in the range -180 to 180. For example, a target at (+1, +1) gives 45. The axis-aligned cases
+    /// return early, so the acos never divides by zero unless both points coincide, and that case
+    /// returns 0.
     /// </summary>
     private float GetAngleBetwenObjects(GameObject obj1, GameObject obj2)
     {
         var point1 = new Vector2(obj1.transform.position.x, obj1.transform.position.z);
         var point2 = new Vector2(obj2.transform.position.x, obj2.transform.position.z);
 
-        float angle = Vector2.Distance(point1, point2);
+        float distance = Vector2.Distance(point1, point2);
 
         if (point1.x == point2.x)
         {
@@ -396,22 +396,22 @@ public class Unit : MonoBehaviour, IOnTargetChanged {
         {
             if (point2.y - point1.y > 0)
             {
-                float dx = point2.y - point1.y;
-                return Mathf.Acos(dx / angle) * Mathf.Rad2Deg;
+                float dy = point2.y - point1.y;
+                return Mathf.Acos(dy / distance) * Mathf.Rad2Deg;
             }
 
-            float dx2 = -(point2.y - point1.y);
-            return 180 - Mathf.Acos(dx2 / angle) * Mathf.Rad2Deg;
+            float dy2 = -(point2.y - point1.y);
+            return 180 - Mathf.Acos(dy2 / distance) * Mathf.Rad2Deg;
         }
 
         if (point2.y - point1.y > 0)
         {
-            float dx = point2.y - point1.y;
-            return -Mathf.Acos(dx / angle) * Mathf.Rad2Deg;
+            float dy = point2.y - point1.y;
+            return -Mathf.Acos(dy / distance) * Mathf.Rad2Deg;
         }
 
-        float dx1 = -(point2.y - point1.y);
-        return -180 + Mathf.Acos(dx1 / angle) * Mathf.Rad2Deg;
+        float dy1 = -(point2.y - point1.y);
+        return -180 + Mathf.Acos(dy1 / distance) * Mathf.Rad2Deg;
     }
 
     public void Execute()
@@ -460,22 +460,20 @@ public class Unit : MonoBehaviour, IOnTargetChanged {
         // With no forward input, the unit stands still instead of drifting toward the target.
         if (_moveModule.Vertical == 0 || !unit._warrior.Target) { return Vector2.zero; } 
 
-        Vector2 Z = Vector2.zero;
         Vector2 Dir = new Vector2(unit._warrior.Target.transform.position.x - unit.gameObject.transform.position.x,
                                   unit._warrior.Target.transform.position.z - unit.gameObject.transform.position.z);
 
         // Steps from zero toward the target offset by at most Vertical. Input 0.5 at distance 10
         // gives a vector of length 0.5 pointing at the target.
-        return Vector2.MoveTowards(Z, Dir, _moveModule.Vertical);
+        return Vector2.MoveTowards(Vector2.zero, Dir, _moveModule.Vertical);
     }
     private Vector2 CalculateDirectionNoTarget(Unit unit)
     {
         var target = transform.GetChild(transform.childCount - 1).position;
-        Vector2 Z = Vector2.zero;
         Vector2 Dir = new Vector2(unit.transform.position.x - target.x,
                                   unit.transform.position.z - target.z);
 
-        return Vector2.MoveTowards(Z, Dir, _moveModule.Vertical);
+        return Vector2.MoveTowards(Vector2.zero, Dir, _moveModule.Vertical);
     }
 
     private void TargetCheck()

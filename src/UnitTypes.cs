@@ -190,7 +190,7 @@ public class Cannon : MonoBehaviour, IWarriorActionIntarface
         {
             // The ball takes this unit's current damage, so a special boost carries over.
             GameObject ball = Instantiate(_ballPrefab);
-            ball.transform.transform.position = _ballSpawnPoint.transform.position;
+            ball.transform.position = _ballSpawnPoint.transform.position;
             ball.GetComponent<Weapon>().Init(GetComponent<Unit>());
 
             ball.GetComponent<Weapon>().NewAttack(1, GetComponent<Unit>().Damage);
