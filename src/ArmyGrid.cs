@@ -15,9 +15,9 @@ public class ArmyGrid : MonoBehaviour, IOnUnitClick
     private Sprite _selectedUnitImage;
 
     /// <summary>
-    /// 255 means no unit is selected, the same code as an empty grid cell.
+    /// Army.Empty means no unit is selected, the same code as an empty grid cell.
     /// </summary>
-    private byte _selectedUnit = 0xFF;
+    private byte _selectedUnit = Army.Empty;
 
     private readonly Army _army = Army.GetInstance(BattleType.Capture);
 
@@ -46,16 +46,16 @@ public class ArmyGrid : MonoBehaviour, IOnUnitClick
     }
     
     /// <summary>
-    /// Acts only when a unit is selected and the clicked cell holds 255.
+    /// Acts only when a unit is selected and the clicked cell is empty.
     /// </summary>
     public void OnElementClicked(int i, int j)
     {
-        if (_selectedUnit != 255 && _army.UnitGrid[i, j] == 255)
+        if (_selectedUnit != Army.Empty && _army.UnitGrid[i, j] == Army.Empty)
         {
             if (_goldSystem.TryToByuUnit(_selectedUnit))
             {
-                // Types 7 and 8 take a 3x3 block centred on the clicked cell.
-                if (_selectedUnit == 8 || _selectedUnit == 7)
+                // Cannons and catapults take a 3x3 block centred on the clicked cell.
+                if (_selectedUnit == Army.Catapult || _selectedUnit == Army.Cannon)
                 {
                     SetBigUnit(i, j);
                 }
@@ -87,9 +87,9 @@ public class ArmyGrid : MonoBehaviour, IOnUnitClick
                 }
                 else
                 {
-                    // 254 marks cells covered by a big unit. The closed sprite is drawn only where
-                    // SetUnit reports success.
-                    if (_army.SetUnit(254, i + k, j + l))
+                    // Army.Closed marks cells covered by a big unit. The closed sprite is drawn only
+                    // where SetUnit reports success.
+                    if (_army.SetUnit(Army.Closed, i + k, j + l))
                     {
                         ArmyElement.GetElement(i + k + ArmyElement.ElementDivideSymbol + (j + l)).SetUnitImage(_cellClosed);
                     }

@@ -29,7 +29,7 @@ public class ArmyPanelUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads the battle only if at least one cell is not 255; cells marked 254 count too.
+    /// Loads the battle only if at least one cell is not Army.Empty; Army.Closed cells count too.
     /// </summary>
     public void StartFignt()
     {
@@ -43,7 +43,6 @@ public class ArmyPanelUIController : MonoBehaviour
                 army = Army.GetInstance(BattleType.Duel);
                 break;
         }
-        byte unitType;
         // _type must be Capture or Duel, otherwise army stays null here.
         byte[,] grid = army.UnitGrid;
         int xLength = grid.GetLength(0);
@@ -52,8 +51,7 @@ public class ArmyPanelUIController : MonoBehaviour
         {
             for (int j = 0; j < yLength; j++)
             {
-                unitType = grid[i, j];
-                if (unitType != 255)
+                if (grid[i, j] != Army.Empty)
                 {
                     UnitElement.ClearList();
                     LoadScene();

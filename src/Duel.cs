@@ -20,14 +20,14 @@ public class Duel : Army
     }
 
     /// <summary>
-    /// The literal 3 equals Army.BotDuel, and that slot gets a new random enemy on every call;
-    /// other slots must already exist, or null is returned.
+    /// The BotDuel slot gets a new random enemy on every call; other slots must already exist, or
+    /// null is returned.
     /// </summary>
     public static new Duel GetInstance(byte type)
     {
-        if (type == 3)
+        if (type == BotDuel)
         {
-            _instance[3] = new Duel(BotsDuelRandomEnemy.GetEnemy());
+            _instance[BotDuel] = new Duel(BotsDuelRandomEnemy.GetEnemy());
         }
         return (Duel)_instance[type];
     }

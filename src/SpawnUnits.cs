@@ -32,7 +32,7 @@ public class SpawnUnits : MonoBehaviour
         // with army ids.
         if (_type == SpawnerType.BotDuel)
         {
-            _army = Duel.GetInstance(3);
+            _army = Duel.GetInstance(Army.BotDuel);
         }
         else
         {
@@ -46,9 +46,9 @@ public class SpawnUnits : MonoBehaviour
 
     void InitParams()
     {
-        // Types below 2 spread units over the spawn rectangle. Other types stack every unit on the
+        // User and Bot spread units over the spawn rectangle. The duel types stack every unit on the
         // spawner position with zero step.
-        if ((int) _type < 2)
+        if (_type < SpawnerType.UserDuel)
         {
             _minX = transform.position.x - _spawnSize.x / 2;
             _maxX = _minX + _spawnSize.x;
@@ -69,9 +69,9 @@ public class SpawnUnits : MonoBehaviour
             _steepY = 0;
         }
 
-        // Type 0 and UserDuel face +90 degrees and the rest face -90, so the opposing sides face
+        // User and UserDuel face +90 degrees and the rest face -90, so the opposing sides face
         // each other.
-        if ((int) _type == 0
+        if (_type == SpawnerType.User
             || _type == SpawnerType.UserDuel)
         {
             _startAngle = 90;
@@ -100,32 +100,32 @@ public class SpawnUnits : MonoBehaviour
                 // empty.
                 switch (_army.UnitGrid[y, x])
                 {
-                    case 1:
+                    case Army.SpearMan:
                         // Row 0 sits on the far edge (maxY), and later rows move toward minY.
                         u = CreateUnit(_prefabs[0], new Vector2(_minX + _steepX * x, _maxY - _steepY * y));
                         break;
-                    case 2:
+                    case Army.SwordsMan:
                         u = CreateUnit(_prefabs[1], new Vector2(_minX + _steepX * x, _maxY - _steepY * y));
                         break;
-                    case 0:
+                    case Army.Knight:
                         u = CreateUnit(_prefabs[2], new Vector2(_minX + _steepX * x, _maxY - _steepY * y));
                         break;
-                    case 6:
+                    case Army.Hammer:
                         u = CreateUnit(_prefabs[3], new Vector2(_minX + _steepX * x, _maxY - _steepY * y));
                         break;
-                    case 5:
+                    case Army.THWarrior:
                         u = CreateUnit(_prefabs[4], new Vector2(_minX + _steepX * x, _maxY - _steepY * y));
                         break;
-                    case 3:
+                    case Army.Archer:
                         u = CreateUnit(_prefabs[5], new Vector2(_minX + _steepX * x, _maxY - _steepY * y));
                         break;
-                    case 4:
+                    case Army.Crossbow:
                         u = CreateUnit(_prefabs[6], new Vector2(_minX + _steepX * x, _maxY - _steepY * y));
                         break;
-                    case 7:
+                    case Army.Cannon:
                         u = CreateUnit(_prefabs[7], new Vector2(_minX + _steepX * x, _maxY - _steepY * y));
                         break;
-                    case 8:
+                    case Army.Catapult:
                         u = CreateUnit(_prefabs[8], new Vector2(_minX + _steepX * x, _maxY - _steepY * y));
                         break;
                     default:
@@ -137,9 +137,9 @@ public class SpawnUnits : MonoBehaviour
                 // spawner type never target each other.
                 unit.UserName = _type.ToString();
                 UnitParamsStructure param;
-                // Stats come from the same grid code, with CTL values for types below 2 and Duel
+                // Stats come from the same grid code, with CTL values for User and Bot and Duel
                 // values otherwise.
-                if ((int)_type < 2)
+                if (_type < SpawnerType.UserDuel)
                 {
                     param = UnitParams.GetUnitParam(_army.UnitGrid[y, x], ModeType.CTL);
                 }
@@ -149,7 +149,7 @@ public class SpawnUnits : MonoBehaviour
                 }
                 unit.BaseDamage = param.Damage;
                 unit.BasedHP = param.HP;
-                _unitController.AddUnit(u.GetComponent<Unit>());
+                _unitController.AddUnit(unit);
             }
         }
     }

@@ -34,24 +34,25 @@ public class UnitParams {
         CTLStats = new Dictionary<byte, UnitParamsStructure>();
         DuelStates = new Dictionary<byte, UnitParamsStructure>();
 
-        CTLStats.Add(0, new UnitParamsStructure(25, 1000));
-        CTLStats.Add(1, new UnitParamsStructure(30, 1100));
-        CTLStats.Add(2, new UnitParamsStructure(35, 1200));
-        CTLStats.Add(3, new UnitParamsStructure(14, 900));
-        CTLStats.Add(4, new UnitParamsStructure(18, 1050));
-        CTLStats.Add(5, new UnitParamsStructure(60, 1800));
-        CTLStats.Add(6, new UnitParamsStructure(45, 2100));
-        CTLStats.Add(7, new UnitParamsStructure(1000, 3600));
-        CTLStats.Add(8, new UnitParamsStructure(2000, 6000));
+        CTLStats.Add(Army.Knight, new UnitParamsStructure(25, 1000));
+        CTLStats.Add(Army.SpearMan, new UnitParamsStructure(30, 1100));
+        CTLStats.Add(Army.SwordsMan, new UnitParamsStructure(35, 1200));
+        CTLStats.Add(Army.Archer, new UnitParamsStructure(14, 900));
+        CTLStats.Add(Army.Crossbow, new UnitParamsStructure(18, 1050));
+        CTLStats.Add(Army.THWarrior, new UnitParamsStructure(60, 1800));
+        CTLStats.Add(Army.Hammer, new UnitParamsStructure(45, 2100));
+        CTLStats.Add(Army.Cannon, new UnitParamsStructure(1000, 3600));
+        CTLStats.Add(Army.Catapult, new UnitParamsStructure(2000, 6000));
 
-        // The duel table covers only types 0 to 6, so looking up type 7 or 8 in Duel mode throws.
-        DuelStates.Add(0, new UnitParamsStructure(100, 10000));
-        DuelStates.Add(1, new UnitParamsStructure(100, 10000));
-        DuelStates.Add(2, new UnitParamsStructure(100, 10000));
-        DuelStates.Add(3, new UnitParamsStructure(100, 10000));
-        DuelStates.Add(4, new UnitParamsStructure(100, 10000));
-        DuelStates.Add(5, new UnitParamsStructure(100, 10000));
-        DuelStates.Add(6, new UnitParamsStructure(100, 10000));
+        // The duel table covers only the foot soldiers, so looking up a cannon or catapult in Duel
+        // mode throws.
+        DuelStates.Add(Army.Knight, new UnitParamsStructure(100, 10000));
+        DuelStates.Add(Army.SpearMan, new UnitParamsStructure(100, 10000));
+        DuelStates.Add(Army.SwordsMan, new UnitParamsStructure(100, 10000));
+        DuelStates.Add(Army.Archer, new UnitParamsStructure(100, 10000));
+        DuelStates.Add(Army.Crossbow, new UnitParamsStructure(100, 10000));
+        DuelStates.Add(Army.THWarrior, new UnitParamsStructure(100, 10000));
+        DuelStates.Add(Army.Hammer, new UnitParamsStructure(100, 10000));
     }
 
     /// <summary>

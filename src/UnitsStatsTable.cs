@@ -10,17 +10,17 @@ public class UnitsStatsTable {
     static UnitsStatsTable()
     {
         States = new Dictionary<byte, byte[]>();
-        States.Add(0, new byte[]{1, 1, 0});
-        States.Add(1, new byte[]{1, 2, 0});
-        States.Add(2, new byte[]{1, 3, 0});
-        States.Add(3, new byte[]{1, 1, 2});
-        States.Add(4, new byte[]{1, 2, 1});
-        States.Add(5, new byte[]{4, 3, 0});
-        States.Add(6, new byte[]{3, 5, 0});
-        States.Add(7, new byte[]{3, 5, 2});
-        States.Add(8, new byte[]{5, 5, 3});
-        // 255 is the empty-cell code of the army grid, so it maps to all zeros.
-        States.Add(255, new byte[]{0, 0, 0});
+        States.Add(Army.Knight, new byte[]{1, 1, 0});
+        States.Add(Army.SpearMan, new byte[]{1, 2, 0});
+        States.Add(Army.SwordsMan, new byte[]{1, 3, 0});
+        States.Add(Army.Archer, new byte[]{1, 1, 2});
+        States.Add(Army.Crossbow, new byte[]{1, 2, 1});
+        States.Add(Army.THWarrior, new byte[]{4, 3, 0});
+        States.Add(Army.Hammer, new byte[]{3, 5, 0});
+        States.Add(Army.Cannon, new byte[]{3, 5, 2});
+        States.Add(Army.Catapult, new byte[]{5, 5, 3});
+        // The empty-cell code of the army grid maps to all zeros.
+        States.Add(Army.Empty, new byte[]{0, 0, 0});
     }
 
 }
