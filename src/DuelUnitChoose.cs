@@ -54,7 +54,7 @@ public class DuelUnitChoose : MonoBehaviour, IOnUnitClick
 		// Damage and HP come from the duel parameters; the third stat is column 2 of
 		// UnitsStatsTable.
 		UnitParamsStructure param = UnitParams.GetUnitParam(unit, ModeType.Duel);
-		_statePanel.ActivePanels((int)param.Damage, (int)param.HP, (int)UnitsStatsTable.States[unit][2]);
+		_statePanel.ActivePanels((int)param.Damage, (int)param.HP, UnitsStatsTable.States[unit][2]);
 	}
 
 	public void OnEraseClicked()

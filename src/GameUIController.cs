@@ -108,11 +108,11 @@ public class GameUIController : MonoBehaviour {
             {
                 // Children that are still parented but not IsAlive count as dead. A side made only
                 // of such children loses.
-                if (CheckSpawnOnDead(_userSpawn.GetComponent<SpawnUnits>()))
+                if (CheckSpawnOnDead(_userSpawn))
                 {
                     GameLose();
                 }
-                else if (CheckSpawnOnDead(_enemySpawn.GetComponent<SpawnUnits>()))
+                else if (CheckSpawnOnDead(_enemySpawn))
                 {
                     GameWin();
                 }

@@ -73,7 +73,7 @@ public class LevelSystemUI : MonoBehaviour {
         // level's base gold.
         if(LevelGoldTable.LevelTableCTL.GetLength(0) > _currentLevel)
         {
-            _goldSystem.BaseGold = Convert.ToInt32(LevelGoldTable.LevelTableCTL[_currentLevel, 1]);
+            _goldSystem.BaseGold = LevelGoldTable.LevelTableCTL[_currentLevel, 1];
         }
     }
 
