@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6: the battle scenes reached from the menu, and the menu's background.
+// The battle scenes reached from the menu, and the menu's background.
 public class BattleTests
 {
     // Knights ("0") in the front column (7) and two in column 6.

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 3's rules on the units of example/Prefabs.cs: a dead soldier's controller, the catapult's
+/// The rules on the units of example/Prefabs.cs: a dead soldier's controller, the catapult's
 /// stone (a Weapon), the target change that feeds the duel's enemy panel.
 /// </summary>
 public class GameplayTests

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 7: the loading scene, reached by Play on the menu's main panel.</summary>
+/// <summary>The loading scene, reached by Play on the menu's main panel.</summary>
 public class LoadingTests
 {
     private static List<string> Play()

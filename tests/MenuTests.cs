@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the menu scene's jobs, driven through the start's commands.</summary>
+/// <summary>The menu scene's jobs, driven through the start's commands.</summary>
 public class MenuTests
 {
     private const string Army = "Canvas/army/";

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: the audio service of scene 0, the bot tables and Army's grid rules.</summary>
+/// <summary>The audio service of scene 0, the bot tables and Army's grid rules.</summary>
 public class ServicesTests
 {
     [Fact]
